@@ -1,0 +1,18 @@
+using UnityEngine;
+using TMPro;
+
+/// <summary>
+/// Component with no behaviour.
+/// </summary>
+public class OverrideInputFieldValue : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+}

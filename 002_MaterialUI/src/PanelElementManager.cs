@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+using MaterialUI;
+
+public class PanelElementManager {
+
+    public PanelElementManager () {
+    }
+}

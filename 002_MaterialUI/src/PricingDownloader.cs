@@ -1,0 +1,30 @@
+using System.Collections;
+using UnityEngine;
+using UnityEngine.Networking;
+
+public class PricingDownloader : MonoBehaviour {
+
+    public string defaultPricing;
+
+    // Use this for initialization
+    IEnumerator Start() {
+        string url = "http://shop.example/panel/products/get.json";
+
+        WWW www = new WWW(url);
+        yield return www;
+
+        // check for errors
+        if ((www.error == null || www.error == string.Empty) && www.text.ToString().ToLower() != "unknown error.") {
+            Debug.Log("JSON=" + www.text);
+            PlayerPrefs.SetString("pricing", www.text);
+        } else {
+            Debug.Log("ERROR: " + www.error);
+            PlayerPrefs.SetString("pricing", defaultPricing);
+        }
+    }
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+}
