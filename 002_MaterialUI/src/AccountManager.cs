@@ -2,7 +2,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using MaterialUI;
-using MiniJSON;
 using UnityEngine.UI;
 using I2.Loc;
 

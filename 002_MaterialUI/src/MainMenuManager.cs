@@ -6,6 +6,7 @@ using UnityEngine.SceneManagement;
 public class MainMenuManager : MonoBehaviour
 {
     public GameObject updatePanel;
+    public GameObject cartScreen;
 
     public void LoadScene(string scene)
     {
@@ -22,6 +23,12 @@ public class MainMenuManager : MonoBehaviour
     /// </summary>
     void Start()
     {
+        // An editor asks for the cart through "show_cart" before it returns to this scene.
+        if (PlayerPrefs.GetInt("show_cart", 0) == 1)
+        {
+            PlayerPrefs.SetInt("show_cart", 0);
+            cartScreen.SetActive(true);
+        }
         if(updatePanel != null)
         {
             CheckUpdate();

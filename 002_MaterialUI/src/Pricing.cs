@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Networking;
-using Vuforia;
 
 /// <summary>
 /// Price lookups over pricing JSON kept in PlayerPrefs under "pricing". Data is read once when

@@ -1,15 +1,13 @@
 using System.Collections;
 using UnityEngine;
-using UnityEngine.Networking;
 
 public class PricingDownloader : MonoBehaviour {
 
     public string defaultPricing;
+    public string url = "http://shop.example/panel/products/get.json";
 
     // Use this for initialization
     IEnumerator Start() {
-        string url = "http://shop.example/panel/products/get.json";
-
         WWW www = new WWW(url);
         yield return www;
 

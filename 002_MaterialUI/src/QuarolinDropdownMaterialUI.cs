@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using MaterialUI;
-using UI.Dates;
 
 /// <summary>
 /// Exposes a MaterialUI dropdown through the QuarolinDropdown interface; the selected index is read

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using TMPro;
-using Crosstales.FB;
 
 /// <summary>
 /// Designer for house-number letters: keeps the placed letter elements, totals their price and

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using Vuforia;
-using SimpleJSON;
 
 /// <summary>
 /// Panel designer: one fixed panel element plus added parts, with per-type limits, price shown in

@@ -1,0 +1,153 @@
+// Stand-in for UnityEngine.UI, UnityEngine.Events, UnityEngine.EventSystems and
+// UnityEngine.SceneManagement: the controls keep their values and fire their listeners.
+using System;
+using System.Collections.Generic;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    public class UnityEvent
+    {
+        readonly List<UnityAction> listeners = new List<UnityAction>();
+        public void AddListener(UnityAction call) => listeners.Add(call);
+        public void RemoveListener(UnityAction call) => listeners.Remove(call);
+        public void RemoveAllListeners() => listeners.Clear();
+        public void Invoke() { foreach (var l in listeners.ToArray()) Run(() => l()); }
+        internal static void Run(Action a)
+        {
+            try { a(); } catch (Exception e) { Engine.Fail(e); }
+        }
+    }
+
+    public class UnityEvent<T0>
+    {
+        readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+        public void AddListener(UnityAction<T0> call) => listeners.Add(call);
+        public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
+        public void RemoveAllListeners() => listeners.Clear();
+        public void Invoke(T0 arg) { foreach (var l in listeners.ToArray()) UnityEvent.Run(() => l(arg)); }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class BaseEventData { }
+    public class PointerEventData : BaseEventData
+    {
+        public PointerEventData(EventSystem eventSystem) { }
+    }
+
+    public interface IEventSystemHandler { }
+    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
+    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+
+    public class EventSystem
+    {
+        public static EventSystem current { get; } = new EventSystem();
+        /// <summary>True while the host's pointer is over a UI object.</summary>
+        public bool IsPointerOverGameObject() => Engine.PointerOverUI != null;
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene
+    {
+        public string name { get; internal set; }
+    }
+
+    public static class SceneManager
+    {
+        internal static string active = "";
+        /// <summary>The scene is replaced at the end of the frame, as in Unity.</summary>
+        public static void LoadScene(string sceneName) => Engine.pendingScene = sceneName;
+        public static AsyncOperation LoadSceneAsync(string sceneName) { LoadScene(sceneName); return new AsyncOperation(); }
+        public static AsyncOperation UnloadSceneAsync(Scene scene) => new AsyncOperation();
+        public static Scene GetActiveScene() => new Scene { name = active };
+    }
+}
+
+namespace UnityEngine.UI
+{
+    using UnityEngine.Events;
+
+    public class Graphic : MonoBehaviour
+    {
+        public Color color = Color.white;
+    }
+
+    public class Text : Graphic
+    {
+        public string text = "";
+    }
+
+    public class Image : Graphic
+    {
+        public Sprite sprite;
+    }
+
+    public class Selectable : MonoBehaviour
+    {
+        public bool interactable = true;
+    }
+
+    public class Button : Selectable
+    {
+        public UnityEvent onClick = new UnityEvent();
+    }
+
+    public class Toggle : Selectable
+    {
+        bool _isOn;
+        public UnityEvent<bool> onValueChanged = new UnityEvent<bool>();
+        public bool isOn
+        {
+            get => _isOn;
+            set { if (_isOn == value) return; _isOn = value; onValueChanged.Invoke(value); }
+        }
+    }
+
+    public class Slider : Selectable
+    {
+        float _value;
+        public float minValue = 0, maxValue = 1;
+        public UnityEvent<float> onValueChanged = new UnityEvent<float>();
+        public float value
+        {
+            get => _value;
+            set
+            {
+                float v = Mathf.Clamp(value, minValue, maxValue);
+                if (v == _value) return;
+                _value = v;
+                onValueChanged.Invoke(v);
+            }
+        }
+    }
+
+    public class InputField : Selectable
+    {
+        string _text = "";
+        public UnityEvent<string> onValueChanged = new UnityEvent<string>();
+        public UnityEvent<string> onEndEdit = new UnityEvent<string>();
+        public string text
+        {
+            get => _text;
+            set { string v = value ?? ""; if (v == _text) return; _text = v; onValueChanged.Invoke(v); }
+        }
+    }
+
+    public class Dropdown : Selectable
+    {
+        public class OptionData
+        {
+            public string text;
+            public OptionData(string text) { this.text = text; }
+        }
+    }
+}
