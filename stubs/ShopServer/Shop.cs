@@ -17,6 +17,9 @@ public class Project
 
 public static class Shop
 {
+    static readonly JsonSerializerOptions Plain = new JsonSerializerOptions { PropertyNamingPolicy = null };
+    static IResult J(object value) => Results.Json(value, Plain);
+
     public static WebApplication Build(string[] args)
     {
         var builder = WebApplication.CreateBuilder(args);
@@ -43,30 +46,30 @@ public static class Shop
         Project Find(string id) { lock (gate) return projects.FirstOrDefault(p => p.id == Int(id)); }
 
         app.MapPost("/api/getCurrency.json", (HttpRequest r) =>
-            Results.Json(new { response = new { value = double.Parse(cfg["Rate"] ?? "4.3", System.Globalization.CultureInfo.InvariantCulture) } }));
+            J(new { response = new { value = double.Parse(cfg["Rate"] ?? "4.3", System.Globalization.CultureInfo.InvariantCulture) } }));
 
-        app.MapGet("/api/getAppVersion.json", (string platform) => Results.Json(new { response = new { version = cfg["Version"] ?? "1.0" } }));
+        app.MapGet("/api/getAppVersion.json", (string platform) => J(new { response = new { version = cfg["Version"] ?? "1.0" } }));
 
         app.MapPost("/api/orderMarker.json", async (HttpRequest r) =>
         {
             string email = (await r.ReadFormAsync())["email"];
             if (!Regex.IsMatch(email ?? "", @"^[^@\s]+@[^@\s]+\.[^@\s]+$"))
-                return Results.Json(new { errors = new { email = "The email address is not valid" } });
+                return J(new { errors = new { email = "The email address is not valid" } });
             lock (gate) orders.Add(email);
-            return Results.Json(new { response = new { email, order = orders.Count } });
+            return J(new { response = new { email, order = orders.Count } });
         });
 
         app.MapPost("/api/getRecommendedProjects.json", (HttpRequest r, string type) =>
         {
             lock (gate)
-                return Results.Json(projects.Where(p => p.recommended == 1 && p.type == type)
+                return J(projects.Where(p => p.recommended == 1 && p.type == type)
                     .Select(p => new { projectId = p.id.ToString(), photo = Img(r, p), p.titlePL, p.titleEN }).ToList());
         });
 
         app.MapGet("/projects/getCustomerProjects.json", (HttpRequest r, int id, int? favourite) =>
         {
             lock (gate)
-                return Results.Json(new
+                return J(new
                 {
                     Projects = projects.Where(p => p.customer == id && (favourite == null || p.favourite == favourite))
                         .Select(p => new { id = p.id.ToString(), p.type, p.title, img = Img(r, p) }).ToList()
@@ -82,13 +85,13 @@ public static class Shop
                 description = f["description"], img = string.IsNullOrEmpty(f["img"]) ? null : Convert.FromBase64String(f["img"]),
             };
             lock (gate) { p.id = next++; projects.Add(p); }
-            return Results.Json(new { id = p.id.ToString() });
+            return J(new { id = p.id.ToString() });
         });
 
         app.MapGet("/projects/removeProject.json", (string id) =>
         {
             lock (gate) projects.RemoveAll(p => p.id == Int(id));
-            return Results.Json(new { response = "removed" });
+            return J(new { response = "removed" });
         });
 
         app.MapGet("/projects/getProject.json", (string id) =>
@@ -100,13 +103,13 @@ public static class Shop
         app.MapGet("/cart/add.json", (int userId, int projectId, double price, int shipping) =>
         {
             lock (gate) cart.Add((userId, projectId, price, shipping));
-            return Results.Json(new { response = "added" });
+            return J(new { response = "added" });
         });
 
         app.MapGet("/cart/get.json", (HttpRequest r, int userId) =>
         {
             lock (gate)
-                return Results.Json(cart.Where(c => c.user == userId).Select(c =>
+                return J(cart.Where(c => c.user == userId).Select(c =>
                 {
                     Project p = projects.FirstOrDefault(x => x.id == c.project);
                     return new { projectId = c.project.ToString(), type = p?.type ?? "", c.price, img = p == null ? "" : Img(r, p) };
@@ -116,7 +119,7 @@ public static class Shop
         app.MapGet("/cart/remove.json", (int projectId) =>
         {
             lock (gate) cart.RemoveAll(c => c.project == projectId);
-            return Results.Json(new { response = "removed" });
+            return J(new { response = "removed" });
         });
 
         app.MapGet("/panel/products/get.json", () => Results.Text(File.ReadAllText(cfg["Pricing"]), "application/json"));

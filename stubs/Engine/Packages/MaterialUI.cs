@@ -86,14 +86,14 @@ namespace MaterialUI
             Dialog d = current;
             current = null;
             if (d == null) return;
-            UnityEvent.Run(() => { if (d.isPrompt) d.onPrompt?.Invoke(promptText); else d.onAffirm?.Invoke(); });
+            UnityEventBase.Run(() => { if (d.isPrompt) d.onPrompt?.Invoke(promptText); else d.onAffirm?.Invoke(); });
         }
 
         public static void Dismiss()
         {
             Dialog d = current;
             current = null;
-            if (d != null) UnityEvent.Run(() => d.onDismiss?.Invoke());
+            if (d != null) UnityEventBase.Run(() => d.onDismiss?.Invoke());
         }
     }
 

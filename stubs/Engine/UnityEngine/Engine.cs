@@ -204,6 +204,7 @@ namespace UnityEngine
                     if (f.IsInitOnly) continue;
                     object v = f.GetValue(from);
                     if (v is Object o && map.TryGetValue(o, out var mapped)) v = mapped;
+                    else if (v is Events.UnityEventBase ev) v = ev.CloneWith(x => x != null && map.TryGetValue(x, out var m) ? m : x);
                     else if (v is Array a && typeof(Object).IsAssignableFrom(a.GetType().GetElementType()))
                     {
                         var arr = (Array)a.Clone();

@@ -2,6 +2,8 @@
 // UnityEngine.SceneManagement: the controls keep their values and fire their listeners.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.Events
@@ -9,26 +11,72 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
 
-    public class UnityEvent
+    /// <summary>
+    /// Listeners added in code, and persistent ones as a scene file holds them (a target object, a
+    /// public method's name, fixed arguments or none to take the event's own); a clone's events
+    /// point their persistent calls at the clone's objects.
+    /// </summary>
+    public abstract class UnityEventBase
     {
-        readonly List<UnityAction> listeners = new List<UnityAction>();
-        public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
-        public void RemoveAllListeners() => listeners.Clear();
-        public void Invoke() { foreach (var l in listeners.ToArray()) Run(() => l()); }
+        internal List<(Object target, string method, object[] args)> persistent = new List<(Object, string, object[])>();
+
+        public void AddPersistentListener(Object target, string method, params object[] args) => persistent.Add((target, method, args));
+
+        internal UnityEventBase CloneWith(Func<Object, Object> remap)
+        {
+            var copy = (UnityEventBase)Activator.CreateInstance(GetType());
+            copy.persistent = persistent.Select(p => (remap(p.target), p.method, p.args)).ToList();
+            return copy;
+        }
+
+        protected void InvokePersistent(object[] dynamicArgs)
+        {
+            foreach (var (target, method, args) in persistent.ToArray())
+            {
+                if (target == null) continue;
+                object[] a = args.Length > 0 ? args : dynamicArgs;
+                MethodInfo Find(int n) => target.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == n);
+                MethodInfo m = Find(a.Length);
+                if (m == null && args.Length == 0) { a = new object[0]; m = Find(0); }
+                if (m == null) throw new MissingMethodException(target.GetType().Name, method);
+                Run(() =>
+                {
+                    try { m.Invoke(target, a); }
+                    catch (TargetInvocationException e) { throw e.InnerException; }
+                });
+            }
+        }
+
         internal static void Run(Action a)
         {
             try { a(); } catch (Exception e) { Engine.Fail(e); }
         }
     }
 
-    public class UnityEvent<T0>
+    public class UnityEvent : UnityEventBase
+    {
+        readonly List<UnityAction> listeners = new List<UnityAction>();
+        public void AddListener(UnityAction call) => listeners.Add(call);
+        public void RemoveListener(UnityAction call) => listeners.Remove(call);
+        public void RemoveAllListeners() => listeners.Clear();
+        public void Invoke()
+        {
+            InvokePersistent(new object[0]);
+            foreach (var l in listeners.ToArray()) Run(() => l());
+        }
+    }
+
+    public class UnityEvent<T0> : UnityEventBase
     {
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
         public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
         public void RemoveAllListeners() => listeners.Clear();
-        public void Invoke(T0 arg) { foreach (var l in listeners.ToArray()) UnityEvent.Run(() => l(arg)); }
+        public void Invoke(T0 arg)
+        {
+            InvokePersistent(new object[] { arg });
+            foreach (var l in listeners.ToArray()) Run(() => l(arg));
+        }
     }
 }
 

@@ -1,0 +1,118 @@
+// The engine's part, as a console: signs in as the sign-in's stand-in, loads a scene, runs its
+// frames, takes the user's typed commands one a line and prints the screen after each.
+//   dotnet run --project example -- [scene] [--customer ID] [--email ADDRESS]
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using MaterialUI;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Program
+{
+    static int urlsShown;
+
+    public static int Main(string[] args)
+    {
+        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+        string scene = "Mobile Menu";
+        PlayerPrefs.SetInt("customer_id", 1);
+        PlayerPrefs.SetString("customer_email", "customer@example.com");
+        for (int i = 0; i < args.Length; i++)
+        {
+            if (args[i] == "--customer") PlayerPrefs.SetInt("customer_id", int.Parse(args[++i]));
+            else if (args[i] == "--email") PlayerPrefs.SetString("customer_email", args[++i]);
+            else scene = args[i];
+        }
+        Scenes.Register();
+        Engine.LoadScene(scene);
+        Engine.Run(1);
+        PrintScreen();
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            line = line.Trim();
+            if (line == "" || line.StartsWith("#")) continue;
+            if (line == "quit") break;
+            Console.WriteLine("> " + line);
+            try { Execute(line); }
+            catch (Exception e) { Console.WriteLine("! " + e.Message); }
+            Engine.Run(0.5f);
+            PrintScreen();
+        }
+        return 0;
+    }
+
+    static GameObject Named(string name) =>
+        Engine.Live.LastOrDefault(o => o.name == name) ?? throw new ArgumentException("Nothing named \"" + name + "\" is shown");
+
+    static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+
+    /// <summary>The commands: tap, set, press, hold, drag, release, wheel, pinch, affirm, dismiss, prompt, wait.</summary>
+    static void Execute(string line)
+    {
+        string[] words = line.Split(' ', 2);
+        string rest = words.Length > 1 ? words[1] : "";
+        switch (words[0])
+        {
+            case "tap":
+            {
+                GameObject go = Named(rest);
+                if (go.GetComponent<Button>() is Button b) { if (b.interactable) b.onClick.Invoke(); else Console.WriteLine("! " + rest + " is greyed out"); }
+                else if (go.GetComponent<Toggle>() is Toggle t) t.isOn = !t.isOn;
+                else { Engine.Press(go); Engine.Frame(); Engine.Release(); }
+                break;
+            }
+            case "set":
+            {
+                int eq = rest.LastIndexOf('=');
+                GameObject go = Named(rest.Substring(0, eq).Trim());
+                string value = rest.Substring(eq + 1).Trim();
+                if (go.GetComponent<Slider>() is Slider s) s.value = Number(value);
+                else if (go.GetComponent<InputField>() is InputField f) { f.text = value; f.onEndEdit.Invoke(value); }
+                else if (go.GetComponent<Toggle>() is Toggle t) t.isOn = value == "on" || value == "true";
+                else if (go.GetComponent<MaterialDropdown>() is MaterialDropdown d) { d.currentlySelected = int.Parse(value); d.onItemSelected.Invoke(d.currentlySelected); }
+                else throw new ArgumentException(go.name + " takes no value");
+                break;
+            }
+            case "press": Engine.Press(Named(rest)); break;
+            case "hold":
+            case "wait": Engine.Run(Number(rest)); break;
+            case "drag":
+            {
+                string[] xy = rest.Split(' ');
+                if (xy.Length == 2 && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float x))
+                {
+                    Engine.SetPointerOverUI(null);
+                    Engine.MovePointer(Engine.ScreenPoint(new Vector3(x, Number(xy[1]), 0)));
+                }
+                else Engine.SetPointerOverUI(Named(rest));
+                break;
+            }
+            case "release": Engine.Release(); break;
+            case "wheel": UnityEngine.Input.Scroll(Number(rest)); break;
+            case "pinch": UnityEngine.Input.Pinch(Number(rest)); break;
+            case "affirm": DialogManager.Affirm(); break;
+            case "dismiss": DialogManager.Dismiss(); break;
+            case "prompt": DialogManager.Affirm(rest); break;
+            default: throw new ArgumentException("Unknown command " + words[0]);
+        }
+    }
+
+    public static void PrintScreen()
+    {
+        Console.WriteLine("== " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + " ==");
+        foreach (GameObject go in Engine.Live)
+        {
+            if (go.GetComponent<Text>() is Text t && t.enabled && t.text != "") Console.WriteLine("  " + go.name + ": " + t.text.Replace("\n", " | "));
+            if (go.GetComponent<Button>() is Button b && !b.interactable) Console.WriteLine("  " + go.name + ": (greyed out)");
+            if (go.GetComponent<Image>() is Image i && i.sprite != null) Console.WriteLine("  " + go.name + ": image " + i.sprite.texture.width + "x" + i.sprite.texture.height);
+        }
+        if (DialogManager.current is Dialog d)
+            Console.WriteLine("  [" + (d.isPrompt ? "prompt" : "dialog") + "] " + d.title + ": " + d.body + " (affirm: " + d.affirmativeText + ", dismiss: " + d.dismissiveText + ")");
+        if (ToastManager.last != null) Console.WriteLine("  [toast] " + ToastManager.last);
+        foreach (string url in Application.OpenedURLs.Skip(urlsShown)) Console.WriteLine("  [open url] " + url);
+        urlsShown = Application.OpenedURLs.Count;
+    }
+}
