@@ -105,8 +105,13 @@ public static class Program
         Console.WriteLine("== " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + " ==");
         foreach (GameObject go in Engine.Live)
         {
-            if (go.GetComponent<Text>() is Text t && t.enabled && t.text != "") Console.WriteLine("  " + go.name + ": " + t.text.Replace("\n", " | "));
+            if (go.GetComponent<Text>() is Text t && t.enabled && !string.IsNullOrEmpty(t.text)) Console.WriteLine("  " + go.name + ": " + t.text.Replace("\n", " | "));
             if (go.GetComponent<Button>() is Button b && !b.interactable) Console.WriteLine("  " + go.name + ": (greyed out)");
+            if (go.tag == "Element" && go.transform.Find("Status") is Transform st)
+            {
+                Renderer r = st.GetComponent<Renderer>();
+                Console.WriteLine("  [part] " + go.name + " at " + (Vector2)go.transform.position + (r != null && r.enabled ? ", marked " + r.material.name : ""));
+            }
             if (go.GetComponent<Image>() is Image i && i.sprite != null) Console.WriteLine("  " + go.name + ": image " + i.sprite.texture.width + "x" + i.sprite.texture.height);
         }
         if (DialogManager.current is Dialog d)

@@ -414,6 +414,7 @@ public static class Scenes
         {
             string n = type == BaseElement.VIDEO_INTERCOM_IP ? "IP Video" : "Video";
             var m = Add<VideoIntercomAnalogManager>(Go(n + " Properties", props));
+            m.title = type == BaseElement.VIDEO_INTERCOM_IP ? "IP video intercom" : "Analog video intercom";
             m.elementType = type;
             m.displays = Add<MaterialDropdown>(Go(n + " Displays", m.gameObject));
             m.displays.onItemSelected.AddPersistentListener(m, "updateElement");
