@@ -217,6 +217,17 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>As the serializer does, a serialized string or array field starts empty, not null.</summary>
+        internal static void InitSerialized(Component c)
+        {
+            foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsInitOnly || f.GetValue(c) != null) continue;
+                if (f.FieldType == typeof(string)) f.SetValue(c, "");
+                else if (f.FieldType.IsArray) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+            }
+        }
+
         // ---- destroying ----
         static void DestroyNow(Object o)
         {

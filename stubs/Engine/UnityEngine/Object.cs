@@ -73,6 +73,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             var c = (Component)Activator.CreateInstance(type);
+            Engine.InitSerialized(c);
             Attach(c);
             Engine.Refresh(this);
             return c;

@@ -42,7 +42,7 @@ namespace UnityEngine.Events
                 Run(() =>
                 {
                     try { m.Invoke(target, a); }
-                    catch (TargetInvocationException e) { throw e.InnerException; }
+                    catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
                 });
             }
         }
