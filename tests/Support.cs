@@ -53,7 +53,7 @@ public abstract class Job
         Engine.Run(seconds);
     }
 
-    protected static GameObject Named(string name) => Engine.Live.Last(o => o.name == name);
+    protected static GameObject Named(string name) => Engine.All.Last(o => o.name == name);
     protected static string TextOf(string name) => Named(name).GetComponent<Text>().text;
     protected static T Find<T>(string name) where T : Component => Named(name).GetComponent<T>();
 

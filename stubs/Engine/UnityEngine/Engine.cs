@@ -40,6 +40,7 @@ namespace UnityEngine
             return go.transform.root.gameObject;
         }
 
+        public static IEnumerable<GameObject> All => objects.Where(o => !o.destroyed && !o.IsAsset).ToList();
         public static IEnumerable<GameObject> Live => objects.Where(o => !o.destroyed && o.activeInHierarchy && !o.IsAsset).ToList();
 
         public static T Find<T>(string name) where T : Component =>
