@@ -327,4 +327,304 @@ public class PanelDesignerTests : Job
         Assert.Equal("227.91 €", TextOf("Price"));
         Assert.True(Find<Button>("Add IP Video Intercom").interactable);
     }
+
+    [Fact]
+    public void P11_the_description_lists_every_part()
+    {
+        Open("PanelEditor");
+        Add(BaseElement.MAILBOX);
+        ((IntercomAnalogElement)Add(BaseElement.INTERCOM_ANALOG)).intercoms = 2;
+        Tap("Describe");
+        Assert.True(Named("Description Panel").activeSelf);
+        Assert.Equal("Panel\nWidth=70 cm\nHeight=40 cm\nDepth=10 cm\nColor type=STAINLESS_STEEL\n\n" +
+            "Mailbox\nX=0 cm\nY=0 cm\nSize=WIDE\nColor type=STAINLESS_STEEL\n\nIntercom\nX=0 cm\nY=0 cm\nUnifons=2\n\n", TextOf("Description"));
+    }
+
+    [Fact]
+    public void P12_the_order_summary_refuses_wrongly_placed_parts_and_lists_the_prices()
+    {
+        Open("PanelEditor");
+        Add(BaseElement.MAILBOX);
+        var intercom = Add(BaseElement.INTERCOM_ANALOG);
+        Tap("Summary");
+        Assert.Equal("Some elements are wrong positioned", ToastManager.last);
+        Assert.False(Named("Order Summary").activeSelf);
+
+        intercom.SetX(0.25f);
+        Engine.Run(0.1f);
+        Tap("Summary");
+        Assert.True(Named("Order Summary").activeSelf);
+        Assert.Equal(new[] { "Panel", "Mailbox", "Intercom" }, Texts("Summary Title"));
+        Assert.Equal(new[] { " 134.88 €", " 93.02 €", " 144.19 €" }, Texts("Summary Price"));
+        Assert.Equal("Total 372.09 €", TextOf("Summary Total"));
+        Assert.True(Named("Order").activeSelf);
+
+        Product.totalPrice = 0;
+        Named("Order Summary").SetActive(false);
+        Named("Order Summary").SetActive(true);
+        Assert.False(Named("Order").activeSelf);
+    }
+
+    [Fact]
+    public void P13_ordering_sends_the_project_with_its_picture_and_opens_the_cart()
+    {
+        SignIn(5);
+        Open("PanelEditor");
+        Add(BaseElement.MAILBOX);
+        Set("Width", 130);
+        Tap("Summary");
+        Tap("Order");
+        Dialog dialog = DialogManager.current;
+        Assert.Equal(("Added to cart", "Want go to cart?", "Go to cart"), (dialog.title, dialog.body, dialog.affirmativeText));
+        Assert.True(Named("Toolbar").activeSelf);
+        DialogManager.Affirm();
+        Engine.Run(1.5f);
+        Assert.Equal("Mobile Menu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.True(Named("Cart Screen").activeSelf);
+        Assert.Equal(0, PlayerPrefs.GetInt("show_cart"));
+        Assert.Equal(".PANEL", TextOf("Cart Title"));
+        // 130 x 40 cm: 300 + 520, and the mailbox's 400
+        Assert.Equal("283.72 €", TextOf("Cart Price"));
+        Sprite picture = Find<Image>("Cart Image").sprite;
+        Assert.Equal((400, 400), (picture.texture.width, picture.texture.height));
+        Assert.Equal(3, Product_ShippingClassOf(1.3f, 0.4f));
+    }
+
+    static int Product_ShippingClassOf(float width, float height)
+    {
+        Open("PanelEditor");
+        Panel.width = width;
+        Panel.height = height;
+        return Product.GetShippingClass();
+    }
+
+    [Fact]
+    public void P13_the_shipping_class_takes_the_longer_side_as_width()
+    {
+        Assert.Equal(new[] { 1, 2, 2, 3, 4, 5 }, new[] { (0.4f, 0.9f), (1.1f, 0.5f), (0.5f, 1.1f), (1.4f, 0.8f), (2.3f, 0.8f), (1.0f, 0.9f) }
+            .Select(s => Product_ShippingClassOf(s.Item1, s.Item2)));
+    }
+
+    [Fact]
+    public void P14_the_side_camera_takes_over_and_gives_back_the_joint()
+    {
+        Open("PanelEditor");
+        Rigidbody body = Find<FixedJoint>("Side Camera").connectedBody;
+        Tap("Side View");
+        Assert.Null(Find<FixedJoint>("Side Camera").connectedBody);
+        Assert.True(Find<Camera>("Side Camera").enabled);
+        Assert.False(Find<Camera>("Main Camera").enabled);
+        Tap("Main View");
+        Assert.Same(body, Find<FixedJoint>("Side Camera").connectedBody);
+        Assert.True(Find<Camera>("Main Camera").enabled);
+        Assert.False(Find<Camera>("Side Camera").enabled);
+    }
+
+    [Fact]
+    public void P15_information_shows_the_selected_part_type()
+    {
+        Open("PanelEditor");
+        var mailbox = Add(BaseElement.MAILBOX);
+        Product.SetSelectedElement(mailbox);
+        Tap("Info");
+        Assert.Equal(new[] { "Information 1" }, Engine.Live.Where(o => o.name.StartsWith("Information ")).Select(o => o.name));
+        Tap("Close Information");
+        Assert.False(Named("Informations").activeSelf);
+
+        Tap("Mailbox Help");
+        Assert.True(Named("Mailbox Info").activeInHierarchy);
+        Find<ElementsInfoManager>("Elements Info").Close();
+        Engine.Run(0.2f);
+        Assert.True(Named("Elements Info").activeSelf);
+        Engine.Run(0.2f);
+        Assert.False(Named("Elements Info").activeSelf);
+        Assert.False(Named("Mailbox Info").activeSelf);
+    }
+
+    [Fact]
+    public void P16_in_the_3D_view_parts_are_not_dragged()
+    {
+        Open("PanelEditor");
+        var mailbox = Add(BaseElement.MAILBOX);
+        Find<Toggle>("3D View").isOn = true;
+        Assert.True(Product.view3D);
+        Hold(mailbox, 1);
+        DragTo(0.2f, 0);
+        Engine.Run(0.2f);
+        Assert.False(mailbox.dragable.dragging);
+        Assert.True(Product.CanDragCamera());
+        Engine.Release();
+        Assert.Equal(0f, mailbox.GetX(), 3);
+    }
+
+    [Fact]
+    public void P17_the_rotation_view_fits_the_panel_and_goes_back()
+    {
+        Open("PanelEditor");
+        Set("Width", 150);
+        var rotation = Find<RotationCameraManager>("Rotation Camera Manager");
+        Vector3 before = rotation.aroundCamera.transform.position;
+        Tap("Rotate View");
+        Assert.Equal(40f, rotation.aroundCamera.GetComponent<Camera>().fieldOfView, 3);
+        Assert.True(rotation.aroundCamera.activeSelf);
+        Assert.False(Named("Main Camera").activeSelf);
+        Assert.False(Named("Toolbar").activeSelf);
+        Assert.True(Named("Watermark").activeSelf);
+        rotation.sphere.localEulerAngles = new Vector3(0, 90, 0);
+        rotation.aroundCamera.transform.position = new Vector3(1, 2, 3);
+        Tap("Reset Rotation");
+        Assert.Equal(Vector3.zero, rotation.sphere.localEulerAngles);
+        Tap("Rotation Back");
+        Assert.Equal(before, rotation.aroundCamera.transform.position);
+        Assert.True(Named("Main Camera").activeSelf);
+        Assert.True(Named("Toolbar").activeSelf);
+        Assert.False(Named("Rotation Back").activeSelf);
+    }
+
+    [Fact]
+    public void P18_the_AR_view_clones_the_panel_onto_both_targets_without_editing_parts()
+    {
+        Open("PanelEditor");
+        Add(BaseElement.MAILBOX);
+        Tap("AR View");
+        foreach (string target in new[] { "Target Holder 1", "Target Holder 2" })
+        {
+            GameObject clone = Named(target).GetComponentsInChildren<Transform>().Select(t => t.gameObject).Single(o => o.name == "Holder(Clone)");
+            Assert.Single(clone.GetComponentsInChildren<MailBoxElement>());
+            Assert.Empty(clone.GetComponentsInChildren<Dragable>());
+            Assert.Empty(clone.GetComponentsInChildren<Status>());
+            Assert.Equal(new Vector3(0, 0.06f, 0), clone.transform.localPosition);
+        }
+        Assert.Empty(Named("Target Holder 2").GetComponentsInChildren<FixedJoint>());
+        Assert.False(Named("Quarolin Panel Holder").activeSelf);
+        Assert.True(Named("AR Camera").activeSelf);
+        Assert.False(Find<Camera>("Main Camera").enabled);
+        Assert.True(Named("AR Back").activeSelf);
+
+        Tap("AR Back");
+        Assert.True(Named("Quarolin Panel Holder").activeSelf);
+        Assert.True(Find<Camera>("Main Camera").enabled);
+        Assert.True(Named("Toolbar").activeSelf);
+        Assert.Single(Named("Holder").GetComponentsInChildren<Dragable>());
+
+        Find<QuarolinPanelHolder>("Quarolin Panel Holder").ClearHolderForAR();
+        Engine.Run(0.1f);
+        Assert.Equal(0, Panel.transform.childCount);
+        Assert.Empty(Named("Holder").GetComponentsInChildren<Dragable>());
+        Assert.Empty(Named("Holder").GetComponentsInChildren<Status>());
+    }
+
+    [Fact]
+    public void P19_the_wheel_and_a_pinch_zoom_within_limits()
+    {
+        Open("PanelEditor");
+        Camera camera = Find<Camera>("Main Camera");
+        UnityEngine.Input.Scroll(0.5f);
+        Engine.Frame();
+        Assert.Equal(0.5f, camera.orthographicSize, 3);
+        UnityEngine.Input.Scroll(5);
+        Engine.Frame();
+        Assert.Equal(0.1f, camera.orthographicSize, 3);
+        UnityEngine.Input.Pinch(-500);
+        Engine.Frame();
+        Assert.Equal(0.6f, camera.orthographicSize, 3);
+        for (int i = 0; i < 12; i++)
+        {
+            UnityEngine.Input.Pinch(-900);
+            Engine.Frame();
+        }
+        Assert.Equal(9f, camera.orthographicSize, 3);
+    }
+
+    [Fact]
+    public void P20_menus_open_one_at_a_time_and_the_return_asks_first()
+    {
+        Open("PanelEditor");
+        Tap("Open Menu");
+        Assert.True(Named("Menu Panel").activeSelf);
+        Assert.True(Find<Menu>("Menu").button.iconClose.activeSelf);
+        Assert.False(Find<Menu>("Menu").button.iconOpen.activeSelf);
+        Tap("Open Elements Menu");
+        Assert.False(Named("Menu Panel").activeSelf);
+        Assert.True(Named("Elements Menu Panel").activeSelf);
+        Assert.True(Named("Elements Menu Background").activeSelf);
+        Tap("Close Menus");
+        Assert.False(Named("Elements Menu Panel").activeSelf);
+        Assert.False(Find<Menu>("Elements Menu").isOpen);
+
+        Tap("Open Menu");
+        Tap("Return To Menu");
+        Assert.Equal("Unsaved changes will be lost", DialogManager.current.body);
+        DialogManager.Affirm();
+        Engine.Run(0.2f);
+        Assert.Equal("PanelEditor", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Tap("Return To Menu");
+        DialogManager.Dismiss();
+        Engine.Run(0.2f);
+        Assert.Equal("Mobile Menu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void P21_the_guide_pages_and_its_opt_out()
+    {
+        Open("PanelEditor");
+        Assert.Equal("1/4", TextOf("Guide Counter"));
+        Assert.False(Named("Guide Back").activeSelf);
+        for (int i = 0; i < 3; i++) Tap("Guide Next");
+        Assert.Equal("4/4", TextOf("Guide Counter"));
+        Assert.False(Named("Guide Next").activeSelf);
+        Assert.True(Named("Guide Page 4").activeSelf);
+        Tap("Guide Back");
+        Assert.Equal("3/4", TextOf("Guide Counter"));
+        Find<Toggle>("Dont Show More").isOn = true;
+        Open("PanelEditor");
+        Assert.False(Named("Guide").activeSelf);
+    }
+
+    [Fact]
+    public void P22_the_older_property_panels_resize_their_objects()
+    {
+        var root = new GameObject("Old");
+        var props = root.AddComponent<PropertisManager>();
+        props.tabview = root.AddComponent<TabView>();
+        props.tabview.pages = new[] { new GameObject("Page 1").AddComponent<TabPage>(), new GameObject("Page 2").AddComponent<TabPage>() };
+        props.panelPanel = new GameObject("Panel Panel");
+        props.panelCamera = new GameObject("Camera Panel");
+        props.panelManager = new GameObject("Panel Manager").AddComponent<PanelManager>();
+        props.panelManager.widthSlider = root.AddComponent<MaterialSlider>();
+        props.panelManager.widthSlider.slider = new GameObject("Width").AddComponent<Slider>();
+        props.panelManager.widthSlider.slider.maxValue = 300;
+        props.panelManager.heightSlider = new GameObject("Height Slider").AddComponent<MaterialSlider>();
+        props.panelManager.heightSlider.slider = new GameObject("Height").AddComponent<Slider>();
+        props.panelManager.heightSlider.slider.maxValue = 300;
+        var target = new GameObject("Target");
+        target.transform.localScale = new Vector3(0.5f, 1, 0.25f);
+        props.selectObject("Panel", target);
+        Assert.Equal(1, props.tabview.currentPage);
+        Assert.True(props.panelPanel.activeSelf);
+        Assert.False(props.panelCamera.activeSelf);
+        props.panelManager.setGameObject(target);
+        Assert.Equal(50f, props.panelManager.widthSlider.slider.value, 3);
+        props.panelManager.widthSlider.slider.value = 120;
+        props.panelManager.updateProperties();
+        Assert.Equal(new Vector3(1.2f, 1, 0.25f), target.transform.localScale);
+        props.resize = target.AddComponent<Resize>();
+        props.widthSlider = props.panelManager.widthSlider;
+        props.widthSlider.slider.value = 2;
+        props.onValueChange();
+        Assert.Equal(2f, target.transform.localScale.x, 3);
+        props.addObjectCamera();
+        Assert.Equal(1, props.tabview.currentPage);
+
+        var back = target.AddComponent<BackPanelElement>();
+        back.box = new GameObject("Back Box");
+        back.SetWidth(1);
+        back.SetHeight(0.5f);
+        back.SetDepth(0.2f);
+        Assert.Equal(new Vector3(0.94f, 0.44f, 0.2f), back.box.transform.localScale);
+        target.AddComponent<Renderer>();
+        var material = new Material();
+        back.SetColor(material);
+        Assert.Same(material, target.GetComponent<Renderer>().material);
+    }
 }

@@ -48,14 +48,15 @@ namespace UnityEngine
         /// <summary>Host: turns the mouse wheel for one frame.</summary>
         public static void Scroll(float delta) => wheel = delta;
 
-        /// <summary>Host: two fingers move apart (positive) or together (negative) by delta pixels, for one frame.</summary>
+        /// <summary>Host: two fingers 1000 pixels apart move apart (positive) or together (negative) by delta pixels, for one frame.</summary>
         public static void Pinch(float delta)
         {
             var c = new Vector2(Screen.width / 2f, Screen.height / 2f);
+            float d1 = Math.Max(10, 1000 + delta), move = (d1 - 1000) / 2;
             touches = new[]
             {
-                new Touch { fingerId = 0, position = c - new Vector2(100 + delta / 2, 0), deltaPosition = new Vector2(-delta / 2, 0), phase = TouchPhase.Moved },
-                new Touch { fingerId = 1, position = c + new Vector2(100 + delta / 2, 0), deltaPosition = new Vector2(delta / 2, 0), phase = TouchPhase.Moved },
+                new Touch { fingerId = 0, position = c - new Vector2(d1 / 2, 0), deltaPosition = new Vector2(-move, 0), phase = TouchPhase.Moved },
+                new Touch { fingerId = 1, position = c + new Vector2(d1 / 2, 0), deltaPosition = new Vector2(move, 0), phase = TouchPhase.Moved },
             };
             touchCount = 2;
             pinching = true;
