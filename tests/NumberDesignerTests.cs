@@ -1,0 +1,224 @@
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class NumberDesignerTests : Job
+{
+    static QuarolinNumberManager Product => Find<QuarolinNumberManager>("Number Manager");
+    static NumberTextElement2 Number(int i) => (NumberTextElement2)Product.elements[i];
+
+    static void Type(string field, string text)
+    {
+        var f = Find<InputField>(field);
+        f.text = text;
+        f.onEndEdit.Invoke(text);
+        Engine.Run(0.5f);
+    }
+
+    [Fact]
+    public void N1_an_empty_project_has_one_number_and_a_saved_one_is_restored()
+    {
+        Open("NumberEditor");
+        Assert.Single(Product.elements);
+        Assert.Equal("1", Number(0).text);
+        Assert.Equal("Number", TextOf("Title"));
+
+        PlayerPrefs.SetString("project_id", "2");
+        Open("NumberEditor");
+        Assert.Single(Product.elements);
+        Assert.Equal(("12", 40f, "RAL 9005"), (Number(0).text, Number(0).fontSize, Number(0).paintedColor));
+        Assert.Equal("12", Number(0).GetComponent<TextMeshPro>().text);
+        Assert.Equal(2f, Number(0).GetY(), 3);
+    }
+
+    [Fact]
+    public void N2_numbers_are_added_selected_and_limited_to_ten()
+    {
+        Open("NumberEditor");
+        for (int i = 0; i < 10; i++) Tap("Add Number");
+        Assert.Equal(10, Product.ExistsElement(BaseElement.NUMBER_TEXT));
+        Assert.Same(Number(9), Product.selectedElement1);
+        Assert.Same(Number(9), Find<NumberTextManagerWeb>("Number Properties").textElement);
+        Assert.Equal(2f, Number(9).transform.position.y, 3);
+        Assert.Same(Product, Number(9).GetComponent<SelectableNumberElement>().quarolinNumberManager);
+        Assert.Same(Product.deleteBar, Number(9).GetComponent<Dragable>().deleteBar);
+    }
+
+    [Fact]
+    public void N3_editing_the_number_updates_its_size_label_colour_and_price()
+    {
+        Open("NumberEditor");
+        Type("Number Text", "12");
+        Set("Number Size", 60);
+        Assert.Equal("72 cm x 60 cm", TextOf("Size"));
+        // 80 + 72 x 60 cm at 0.06 + 50 for painting
+        Assert.Equal("389 zł", TextOf("Price"));
+        Set("Number Font", 2);
+        Assert.Same(Number(0).fontAssets[2], Number(0).GetComponent<TextMeshPro>().font);
+        Set("Number Color", 3);
+        Assert.Equal(new Color(204 / 255f, 6 / 255f, 5 / 255f), Number(0).GetComponent<TextMeshPro>().color);
+        Set("Number Color Type", 0);
+        Assert.Equal(Color.gray, Number(0).GetComponent<TextMeshPro>().color);
+        Assert.Equal("296 zł", TextOf("Price"));
+        Set("Number Color Type", 2);
+        Assert.True(Named("Number Custom Color").activeSelf);
+        Type("Number Custom Color", "RAL 5010");
+        Assert.Equal(new Color(14 / 255f, 41 / 255f, 75 / 255f), Number(0).GetComponent<TextMeshPro>().color);
+        Type("Number Custom Color", "no colour");
+        Assert.Equal(Color.white, Number(0).GetComponent<TextMeshPro>().color);
+        Assert.Equal(NumberTextElement2.ColorType.CUSTOM, Number(0).colorType);
+    }
+
+    [Fact]
+    public void N4_shipping_class_descriptions_and_JSON()
+    {
+        Open("NumberEditor");
+        Product.AddElementGUI(BaseElement.NUMBER_TEXT);
+        Engine.Run(0.5f);
+        Number(1).SetText("7");
+        Assert.Equal(new[] { 1, 2, 3, 4, 5 }, new[] { 92f, 120f, 150f, 240f, 241f }.Select(h => { Number(1).height = h; return Product.GetShippingClass(); }));
+        Set("Number Size", 70);
+        Assert.Equal(70f, Number(1).height, 3);
+        Assert.StartsWith("Number\nX=0 cm\ny=200 cm\nWidth=42", Number(1).GetDescription());
+        Assert.EndsWith(" cm\nHeight=70 cm\nSize=70\nFont=Arial\nText=7\nColor type=PAINTED\nPainting color=RAL 9005\n", Number(1).GetDescription());
+        Assert.Equal(Number(0).GetDescription() + "\n" + Number(1).GetDescription() + "\n", Product.GetAllDescriptions());
+        Assert.Equal("Number (7)", Number(1).GetElementName());
+        Assert.Equal(Product.totalPrice, Number(0).GetPrice() + Number(1).GetPrice());
+
+        string json = Product.GetJSON();
+        Open("NumberEditor");
+        Product.elements.Clear();
+        Product.LoadFromJSON(new JSONObject(json));
+        Engine.Run(1);
+        Assert.Equal(new[] { "1", "7" }, Product.elements.Cast<NumberTextElement2>().Select(e => e.text));
+        Assert.Equal(70f, Number(1).GetComponent<TextMeshPro>().fontSize);
+        Assert.Equal(json, Product.GetJSON());
+    }
+
+    [Fact]
+    public void N5_a_number_is_selected_dragged_and_deleted()
+    {
+        Open("NumberEditor");
+        Product.AddElementGUI(BaseElement.NUMBER_TEXT);
+        Engine.Run(0.5f);
+        NumberTextElement2 first = Number(0);
+        Engine.Press(first.gameObject);
+        Engine.Run(0.8f);
+        Assert.Same(first, Product.selectedElement1);
+        Engine.MovePointer(Engine.ScreenPoint(new Vector3(1, -1, 0)));
+        Engine.Run(0.2f);
+        Assert.Equal(new Vector3(1, -1, 0), first.transform.position);
+        Engine.SetPointerOverUI(Named("Delete Bar"));
+        Engine.Release();
+        Engine.Run(1);
+        Assert.Single(Product.elements);
+        Assert.True(first == null);
+        Assert.Equal(Number(0).GetPrice() + " zł", TextOf("Price"));
+    }
+
+    [Fact]
+    public void N6_the_letter_text_makes_draggable_letters()
+    {
+        Open("NumberEditor");
+        var go = new GameObject("Letters");
+        go.AddComponent<VTextInterface>();
+        var dragable = go.AddComponent<Dragable>();
+        dragable.quarolinPanelManager = Product;
+        var e = go.AddComponent<NumberTextElement>();
+        e.quarolinNumberManager = Product;
+        e.ralManager = Object.FindAnyRal();
+        e.fonts = Scenes.Fonts;
+        Engine.Run(0.1f);
+        e.SetText("12");
+        e.SetTextSize(40);
+        e.setFont("Roboto");
+        Engine.Run(0.3f);
+        Assert.Equal(2, go.transform.childCount);
+        Assert.All(go.GetComponentsInChildren<LetterDragable>(), l => Assert.NotNull(l.GetComponent<BoxCollider>()));
+        Assert.Equal(("Roboto.ttf", 48f, 40f), (go.GetComponent<VTextInterface>().parameter.Fontname, e.width, e.height));
+        e.SetPaintedColor("RAL 3020");
+        Assert.Equal(new Color(204 / 255f, 6 / 255f, 5 / 255f), go.transform.GetChild(0).GetComponent<Renderer>().material.color);
+        // 80 + 48 x 40 cm at the custom rate 0.08, without backlight
+        Assert.Equal(233, e.GetPrice());
+        e.SetBacklight(NumberTextElement.Backlight.BACKLIGHT);
+        e.SetBacklightType(NumberTextElement.BacklightType.WARM);
+        Assert.Equal(80 + (int)(1920 * 0.06f), e.GetPrice());
+        Assert.Equal(new Color32(255, 232, 150, 255), (Color32)go.transform.GetChild(1).GetComponent<Renderer>().material.color);
+
+        GameObject letter = go.transform.GetChild(0).gameObject;
+        Engine.Press(letter);
+        Engine.Run(0.8f);
+        var ld = letter.GetComponent<LetterDragable>();
+        Assert.Equal((true, true, true), (ld.isTouch, ld.oneTouch, ld.onTouch));
+        Assert.True(ld.isDraggableValue);
+        Assert.Same(e, Product.selectedElement1);
+        Vector3 start = go.transform.position;
+        Engine.MovePointer(Engine.ScreenPoint(letter.transform.position + new Vector3(1, 0.5f, 0)));
+        Engine.Run(0.1f);
+        Assert.Equal(start + new Vector3(1, 0.5f, 0), go.transform.position);
+        Engine.SetPointerOverUI(Named("Delete Bar"));
+        Engine.Release();
+        Engine.Run(0.1f);
+        Assert.True(go == null);
+
+        var copy = new GameObject("Copy");
+        copy.AddComponent<VTextInterface>();
+        var c = copy.AddComponent<NumberTextElement>();
+        c.quarolinNumberManager = Product;
+        c.ralManager = e.ralManager;
+        c.fonts = Scenes.Fonts;
+        c.LoadFromJSON(new JSONObject(e.GetJSON().ToString()));
+        Engine.Run(0.5f);
+        Assert.Equal(("12", "Roboto", NumberTextElement.Backlight.BACKLIGHT, 2), (c.text, c.font, c.backlight, copy.transform.childCount));
+    }
+
+    [Fact]
+    public void N6_the_text_mesh_number_takes_text_font_size_colours_and_JSON()
+    {
+        Open("NumberEditor");
+        var go = new GameObject("Text Mesh Number");
+        go.AddComponent<TextMeshPro>();
+        go.AddComponent<Dragable>();
+        var e = go.AddComponent<NumberNewTextElement>();
+        e.boxColider = go.AddComponent<BoxCollider>();
+        e.ralManager = Object.FindAnyRal();
+        e.fonts = Scenes.Fonts;
+        e.fontAssets = new[] { new TMP_FontAsset(), new TMP_FontAsset(), new TMP_FontAsset() };
+        e.SetQuarolinNumberManager(Product);
+        Assert.Same(Product, go.GetComponent<Dragable>().quarolinPanelManager);
+        e.SetText("12");
+        e.setFontSize(20);
+        e.setFont("Bebas");
+        e.SetColorType(NumberNewTextElement.ColorType.PAINTED);
+        e.SetPaintedColor("RAL 3020");
+        Engine.Run(0.1f);
+        Assert.Same(e.fontAssets[2], go.GetComponent<TextMeshPro>().font);
+        Assert.Equal((24f, 20f), (e.width, e.height));
+        Assert.Equal(new Vector3(2.4f, 2, 0.5f), e.boxColider.size);
+        // the "text" product: 50 + 24 x 20 cm at 1 for painting
+        Assert.Equal(530, e.GetPrice());
+        e.SetBacklight(NumberNewTextElement.Backlight.BACKLIGHT);
+        e.SetBacklightType(NumberNewTextElement.BacklightType.COLD);
+        Assert.Equal(50 + 480 * 2, e.GetPrice());
+        Assert.Equal(Color.white, go.GetComponent<TextMeshPro>().color);
+
+        var copy = new GameObject("Copy");
+        copy.AddComponent<TextMeshPro>();
+        var c = copy.AddComponent<NumberNewTextElement>();
+        c.boxColider = copy.AddComponent<BoxCollider>();
+        c.ralManager = e.ralManager;
+        c.fonts = e.fonts;
+        c.fontAssets = e.fontAssets;
+        c.LoadFromJSON(new JSONObject(e.GetJSON().ToString()));
+        Engine.Run(0.1f);
+        Assert.Equal(("12", "Bebas", 20f, NumberNewTextElement.Backlight.BACKLIGHT), (c.text, c.font, c.fontSize, c.backlight));
+        Assert.Equal(e.GetPrice(), c.GetPrice());
+    }
+}
+
+static class Object
+{
+    public static RALManager FindAnyRal() => Engine.Live.Select(o => o.GetComponent<RALManager>()).First(r => r != null);
+}
