@@ -213,7 +213,7 @@ public static class Scenes
         Add<Image>(row.image.gameObject);
         Button("Open Project", cartRow, row, "Open");
         Button("Remove From Cart", cartRow, row, "Remove");
-        var cart = Add<CartManager>(Go("Cart", main.cartScreen));
+        var cart = Add<CartManager>(Go("Cart Manager", main.cartScreen));
         cart.serverAPI = api;
         cart.prefabCartElement = cartRow;
         cart.holder = Go("Cart Rows", main.cartScreen).transform;
@@ -223,7 +223,7 @@ public static class Scenes
         Button("Close Cart", main.cartScreen, main.cartScreen, "SetActive", false);
 
         // account
-        var accountManager = Add<AccountManager>(Go("Account", account));
+        var accountManager = Add<AccountManager>(Go("Account Manager", account));
         accountManager.guideSwitch = Add<MaterialSwitch>(Go("Guide Switch", account));
         accountManager.guideSwitch.toggle = Add<Toggle>(accountManager.guideSwitch.gameObject);
         accountManager.guideSwitch.toggle.onValueChanged.AddPersistentListener(accountManager, "SetGuideShow");
