@@ -117,6 +117,23 @@ public static class Scenes
         return g;
     }
 
+    /// <summary>The properties screen: the selected part's title, its delete button and its managers.</summary>
+    static ElementsManagerWeb Properties(GameObject canvas, QuarolinProduct product)
+    {
+        var elements = Add<ElementsManagerWeb>(Go("Properties", canvas));
+        elements.titleText = Label("Title", elements.gameObject);
+        elements.deleteButton = Button("Delete", elements.gameObject, product, "removeSelectedElement").gameObject;
+        return elements;
+    }
+
+    static T Manager<T>(GameObject props, string name, string title, int type) where T : BaseElementManager
+    {
+        var m = Add<T>(Go(name + " Properties", props));
+        m.title = title;
+        m.elementType = type;
+        return m;
+    }
+
     static Menu Menu(string name, GameObject canvas)
     {
         var button = Go(name + " Button", canvas);
@@ -367,15 +384,11 @@ public static class Scenes
         Button("Add IP Keypad", toolbar, product, "AddElementGUI", BaseElement.KEYPAD_IP);
 
         // properties of the selected part
-        var props = Go("Properties", canvas);
-        var elements = Add<ElementsManagerWeb>(props);
+        ElementsManagerWeb elements = Properties(canvas, product);
+        GameObject props = elements.gameObject;
         product.elementsManager = elements;
-        elements.titleText = Label("Title", props);
-        elements.deleteButton = Button("Delete", props, product, "removeSelectedElement").gameObject;
 
-        var panelProps = Add<PanelElementManagerWeb>(Go("Panel Properties", props));
-        panelProps.title = "Panel";
-        panelProps.elementType = BaseElement.PANEL;
+        var panelProps = Manager<PanelElementManagerWeb>(props, "Panel", "Panel", BaseElement.PANEL);
         panelProps.widthSlider = Slider("Width", panelProps.gameObject, 20, 200, 70);
         panelProps.heightSlider = Slider("Height", panelProps.gameObject, 20, 200, 40);
         panelProps.depthSlider = Slider("Depth", panelProps.gameObject, 5, 50, 10);
@@ -390,17 +403,13 @@ public static class Scenes
         panelProps.panelDimmensions = Label("Panel Dimensions", panelProps.gameObject);
         foreach (var s in new[] { panelProps.widthSlider, panelProps.heightSlider, panelProps.depthSlider }) s.onValueChanged.AddPersistentListener(product, "UpdatePrice");
 
-        var mailboxProps = Add<MailBoxManagerWeb>(Go("Mailbox Properties", props));
-        mailboxProps.title = "Mailbox";
-        mailboxProps.elementType = BaseElement.MAILBOX;
+        var mailboxProps = Manager<MailBoxManagerWeb>(props, "Mailbox", "Mailbox", BaseElement.MAILBOX);
         mailboxProps.sizeTypeDropdown = Dropdown("Mailbox Size", mailboxProps.gameObject, mailboxProps, "UpdateSizeType");
         mailboxProps.colorTypeDropdown = Dropdown("Mailbox Color Type", mailboxProps.gameObject, mailboxProps, "UpdateColorType");
         mailboxProps.colorDropdown = Dropdown("Mailbox Color", mailboxProps.gameObject, mailboxProps, "UpdateColor");
         mailboxProps.customColorInputField = Input("Mailbox Custom Color", mailboxProps.gameObject, mailboxProps, "UpdateCustomColor");
 
-        var intercomProps = Add<IntercomAnalogManagerWeb>(Go("Intercom Properties", props));
-        intercomProps.title = "Intercom";
-        intercomProps.elementType = BaseElement.INTERCOM_ANALOG;
+        var intercomProps = Manager<IntercomAnalogManagerWeb>(props, "Intercom", "Intercom", BaseElement.INTERCOM_ANALOG);
         var counter = Add<CounterUI>(Go("Intercoms", intercomProps.gameObject));
         counter.text = Label("Intercoms Count", counter.gameObject, "1");
         intercomProps.intercoms = counter;
@@ -413,9 +422,7 @@ public static class Scenes
         foreach (int type in videoProps)
         {
             string n = type == BaseElement.VIDEO_INTERCOM_IP ? "IP Video" : "Video";
-            var m = Add<VideoIntercomAnalogManager>(Go(n + " Properties", props));
-            m.title = type == BaseElement.VIDEO_INTERCOM_IP ? "IP video intercom" : "Analog video intercom";
-            m.elementType = type;
+            var m = Manager<VideoIntercomAnalogManager>(props, n, type == BaseElement.VIDEO_INTERCOM_IP ? "IP video intercom" : "Analog video intercom", type);
             m.displays = Add<MaterialDropdown>(Go(n + " Displays", m.gameObject));
             m.displays.onItemSelected.AddPersistentListener(m, "updateElement");
             managers.Add(m);
@@ -423,9 +430,7 @@ public static class Scenes
         foreach (int type in keypadProps)
         {
             string n = type == BaseElement.KEYPAD_IP ? "IP Keypad" : "Keypad";
-            var m = Add<KeypadAnalogManagerWeb>(Go(n + " Properties", props));
-            m.title = type == BaseElement.KEYPAD_IP ? "IP keypad" : "Analog keypad";
-            m.elementType = type;
+            var m = Manager<KeypadAnalogManagerWeb>(props, n, type == BaseElement.KEYPAD_IP ? "IP keypad" : "Analog keypad", type);
             m.additionalKeypad = Add<Toggle>(Go(n + " Additional", m.gameObject));
             m.additionalKeypad.onValueChanged.AddPersistentListener(m, "updateElement");
             managers.Add(m);
@@ -582,14 +587,10 @@ public static class Scenes
         e.boxColider = prefab.GetComponent<BoxCollider>();
         product.prefabText = prefab;
 
-        var props = Go("Properties", canvas);
-        var elements = Add<ElementsManagerWeb>(props);
+        ElementsManagerWeb elements = Properties(canvas, product);
+        GameObject props = elements.gameObject;
         product.elementsManager = elements;
-        elements.titleText = Label("Title", props);
-        elements.deleteButton = Button("Delete", props, product, "removeSelectedElement").gameObject;
-        var m = Add<NumberTextManagerWeb>(Go("Number Properties", props));
-        m.title = "Number";
-        m.elementType = BaseElement.NUMBER_TEXT;
+        var m = Manager<NumberTextManagerWeb>(props, "Number", "Number", BaseElement.NUMBER_TEXT);
         m.text = Input("Number Text", m.gameObject, m, "updateText");
         m.font = Dropdown("Number Font", m.gameObject, m, "updateFont");
         m.colorTypeDropdown = Dropdown("Number Color Type", m.gameObject, m, "UpdateColorType");
