@@ -44,8 +44,15 @@ public static class Program
         return 0;
     }
 
-    static GameObject Named(string name) =>
-        Engine.Live.LastOrDefault(o => o.name == name) ?? throw new ArgumentException("Nothing named \"" + name + "\" is shown");
+    /// <summary>The object shown under that name; "NAME #N" picks the Nth of several (rows of a list).</summary>
+    static GameObject Named(string name)
+    {
+        int n = 0, hash = name.LastIndexOf(" #");
+        if (hash > 0 && int.TryParse(name.Substring(hash + 2), out n)) name = name.Substring(0, hash);
+        var shown = Engine.Live.Where(o => o.name == name).ToList();
+        if (shown.Count == 0 || n > shown.Count) throw new ArgumentException("Nothing named \"" + name + "\" is shown");
+        return n > 0 ? shown[n - 1] : shown[shown.Count - 1];
+    }
 
     static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
@@ -112,6 +119,7 @@ public static class Program
                 Renderer r = st.GetComponent<Renderer>();
                 Console.WriteLine("  [part] " + go.name + " at " + (Vector2)go.transform.position + (r != null && r.enabled ? ", marked " + r.material.name : ""));
             }
+            if (go.GetComponent<Slider>() is Slider sl) Console.WriteLine("  " + go.name + ": slider at " + sl.value);
             if (go.GetComponent<Image>() is Image i && i.sprite != null) Console.WriteLine("  " + go.name + ": image " + i.sprite.texture.width + "x" + i.sprite.texture.height);
         }
         if (DialogManager.current is Dialog d)

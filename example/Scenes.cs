@@ -522,6 +522,26 @@ public static class Scenes
         ar.arPlane = Go("AR Plane", null, false);
         Button("AR View", toolbar, ar, "SetARMode", true);
 
+        // the older property panels
+        var old = Add<PropertisManager>(Go("Old Properties", canvas, false));
+        old.tabview = Add<TabView>(old.gameObject);
+        old.tabview.pages = new[] { Add<TabPage>(Go("Old Objects Page", old.gameObject)), Add<TabPage>(Go("Old Properties Page", old.gameObject)) };
+        old.panelPanel = Go("Old Panel Panel", old.gameObject);
+        old.panelCamera = Go("Old Camera Panel", old.gameObject);
+        old.panelManager = Add<PanelManager>(old.panelPanel);
+        old.panelManager.widthSlider = Add<MaterialSlider>(Go("Old Width", old.panelPanel));
+        old.panelManager.widthSlider.slider = Slider("Old Width Slider", old.panelPanel, 10, 300, 100);
+        old.panelManager.heightSlider = Add<MaterialSlider>(Go("Old Height", old.panelPanel));
+        old.panelManager.heightSlider.slider = Slider("Old Height Slider", old.panelPanel, 10, 300, 100);
+        old.panelManager.widthSlider.slider.onValueChanged.AddPersistentListener(old.panelManager, "updateProperties");
+        old.panelManager.heightSlider.slider.onValueChanged.AddPersistentListener(old.panelManager, "updateProperties");
+        var oldPanel = Go("Old Panel");
+        var back = Add<BackPanelElement>(oldPanel);
+        back.box = Go("Old Box", oldPanel);
+        Button("Old Select Panel", old.gameObject, old, "selectObject", "Panel", oldPanel).onClick.AddPersistentListener(old.panelManager, "setGameObject", oldPanel);
+        Button("Old Add Camera", old.gameObject, old, "addObjectCamera");
+        Button("Open Old Properties", toolbar, old.gameObject, "SetActive", true);
+
         // menus and guide
         var menus = Add<MenuManager>(Go("Menu Manager"));
         menus.menu = Menu("Menu", canvas);

@@ -584,47 +584,30 @@ public class PanelDesignerTests : Job
     [Fact]
     public void P22_the_older_property_panels_resize_their_objects()
     {
-        var root = new GameObject("Old");
-        var props = root.AddComponent<PropertisManager>();
-        props.tabview = root.AddComponent<TabView>();
-        props.tabview.pages = new[] { new GameObject("Page 1").AddComponent<TabPage>(), new GameObject("Page 2").AddComponent<TabPage>() };
-        props.panelPanel = new GameObject("Panel Panel");
-        props.panelCamera = new GameObject("Camera Panel");
-        props.panelManager = new GameObject("Panel Manager").AddComponent<PanelManager>();
-        props.panelManager.widthSlider = root.AddComponent<MaterialSlider>();
-        props.panelManager.widthSlider.slider = new GameObject("Width").AddComponent<Slider>();
-        props.panelManager.widthSlider.slider.maxValue = 300;
-        props.panelManager.heightSlider = new GameObject("Height Slider").AddComponent<MaterialSlider>();
-        props.panelManager.heightSlider.slider = new GameObject("Height").AddComponent<Slider>();
-        props.panelManager.heightSlider.slider.maxValue = 300;
-        var target = new GameObject("Target");
-        target.transform.localScale = new Vector3(0.5f, 1, 0.25f);
-        props.selectObject("Panel", target);
-        Assert.Equal(1, props.tabview.currentPage);
-        Assert.True(props.panelPanel.activeSelf);
-        Assert.False(props.panelCamera.activeSelf);
-        props.panelManager.setGameObject(target);
-        Assert.Equal(50f, props.panelManager.widthSlider.slider.value, 3);
-        props.panelManager.widthSlider.slider.value = 120;
-        props.panelManager.updateProperties();
-        Assert.Equal(new Vector3(1.2f, 1, 0.25f), target.transform.localScale);
-        props.resize = target.AddComponent<Resize>();
+        Open("PanelEditor");
+        Tap("Open Old Properties");
+        GameObject oldPanel = Named("Old Panel");
+        oldPanel.transform.localScale = new Vector3(0.5f, 1, 0.25f);
+        Tap("Old Select Panel");
+        var props = Find<PropertisManager>("Old Properties");
+        Assert.Equal((1, true, false), (props.tabview.currentPage, props.panelPanel.activeSelf, props.panelCamera.activeSelf));
+        Assert.Equal((50f, 25f), (Find<Slider>("Old Width Slider").value, Find<Slider>("Old Height Slider").value));
+        Set("Old Width Slider", 120);
+        Assert.Equal(new Vector3(1.2f, 1, 0.25f), oldPanel.transform.localScale);
+        props.resize = oldPanel.AddComponent<Resize>();
         props.widthSlider = props.panelManager.widthSlider;
-        props.widthSlider.slider.value = 2;
         props.onValueChange();
-        Assert.Equal(2f, target.transform.localScale.x, 3);
-        props.addObjectCamera();
-        Assert.Equal(1, props.tabview.currentPage);
+        Assert.Equal(120f, oldPanel.transform.localScale.x, 3);
 
-        var back = target.AddComponent<BackPanelElement>();
-        back.box = new GameObject("Back Box");
+        var back = oldPanel.GetComponent<BackPanelElement>();
         back.SetWidth(1);
         back.SetHeight(0.5f);
         back.SetDepth(0.2f);
         Assert.Equal(new Vector3(0.94f, 0.44f, 0.2f), back.box.transform.localScale);
-        target.AddComponent<Renderer>();
+        Assert.Equal(new Vector3(1, 0.5f, 0.25f), oldPanel.transform.localScale);
         var material = new Material();
+        oldPanel.AddComponent<Renderer>();
         back.SetColor(material);
-        Assert.Same(material, target.GetComponent<Renderer>().material);
+        Assert.Same(material, oldPanel.GetComponent<Renderer>().material);
     }
 }
