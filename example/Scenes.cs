@@ -533,8 +533,7 @@ public static class Scenes
         old.panelManager.widthSlider.slider = Slider("Old Width Slider", old.panelPanel, 10, 300, 100);
         old.panelManager.heightSlider = Add<MaterialSlider>(Go("Old Height", old.panelPanel));
         old.panelManager.heightSlider.slider = Slider("Old Height Slider", old.panelPanel, 10, 300, 100);
-        old.panelManager.widthSlider.slider.onValueChanged.AddPersistentListener(old.panelManager, "updateProperties");
-        old.panelManager.heightSlider.slider.onValueChanged.AddPersistentListener(old.panelManager, "updateProperties");
+        Button("Old Apply", old.panelPanel, old.panelManager, "updateProperties");
         var oldPanel = Go("Old Panel");
         var back = Add<BackPanelElement>(oldPanel);
         back.box = Go("Old Box", oldPanel);

@@ -593,6 +593,7 @@ public class PanelDesignerTests : Job
         Assert.Equal((1, true, false), (props.tabview.currentPage, props.panelPanel.activeSelf, props.panelCamera.activeSelf));
         Assert.Equal((50f, 25f), (Find<Slider>("Old Width Slider").value, Find<Slider>("Old Height Slider").value));
         Set("Old Width Slider", 120);
+        Tap("Old Apply");
         Assert.Equal(new Vector3(1.2f, 1, 0.25f), oldPanel.transform.localScale);
         props.resize = oldPanel.AddComponent<Resize>();
         props.widthSlider = props.panelManager.widthSlider;
