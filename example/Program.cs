@@ -114,11 +114,13 @@ public static class Program
         {
             if (go.GetComponent<Text>() is Text t && t.enabled && !string.IsNullOrEmpty(t.text)) Console.WriteLine("  " + go.name + ": " + t.text.Replace("\n", " | "));
             if (go.GetComponent<Button>() is Button b && !b.interactable) Console.WriteLine("  " + go.name + ": (greyed out)");
-            if (go.tag == "Element" && go.transform.Find("Status") is Transform st)
+            if (go.tag == "Element")
             {
-                Renderer r = st.GetComponent<Renderer>();
+                Renderer r = go.transform.Find("Status")?.GetComponent<Renderer>();
                 Console.WriteLine("  [part] " + go.name + " at " + (Vector2)go.transform.position + (r != null && r.enabled ? ", marked " + r.material.name : ""));
             }
+            if (go.GetComponent<Camera>() is Camera c && c.enabled)
+                Console.WriteLine("  [camera] " + go.name + (c.orthographic ? " size " + c.orthographicSize : " field of view " + c.fieldOfView));
             if (go.GetComponent<Slider>() is Slider sl) Console.WriteLine("  " + go.name + ": slider at " + sl.value);
             if (go.GetComponent<Image>() is Image i && i.sprite != null) Console.WriteLine("  " + go.name + ": image " + i.sprite.texture.width + "x" + i.sprite.texture.height);
         }

@@ -145,6 +145,7 @@ public static class Scenes
         menu.backgroundButton = Go(name + " Background", canvas, false);
         menu.animation = Add<EasyTween>(menu.gameObject);
         menu.animation.rectTransform = Go(name + " Panel", canvas, false);
+        Label(name + " Heading", menu.animation.rectTransform, name);
         return menu;
     }
 
