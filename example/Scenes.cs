@@ -624,6 +624,31 @@ public static class Scenes
         foreach (var f in m.GetComponentsInChildren<InputField>(true)) f.onEndEdit.AddPersistentListener(product, "UpdatePrice");
         m.textSize.onValueChanged.AddPersistentListener(product, "UpdatePrice");
 
+        // the two other number texts: one of 3D letters, one of text mesh
+        var letters = Go("Letter Number");
+        letters.tag = "Element";
+        letters.transform.position = new Vector3(-3, -2, 0);
+        Add<VTextInterface>(letters).RenderText = "21";
+        var letterDrag = Add<Dragable>(letters);
+        letterDrag.quarolinPanelManager = product;
+        var ln = Add<NumberTextElement>(letters);
+        ln.quarolinNumberManager = product;
+        ln.elementName = "Number";
+        ln.text = "21"; ln.fontSize = 100; ln.font = Fonts[0]; ln.fonts = Fonts;
+        ln.ralManager = ral; ln.paintedColors = PaintedColors; ln.paintedColor = PaintedColors[3];
+        var mesh = Go("Mesh Number");
+        mesh.tag = "Element";
+        mesh.transform.position = new Vector3(3, -2, 0);
+        mesh.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
+        Add<TextMeshPro>(mesh).text = "34";
+        Add<Dragable>(mesh).quarolinPanelManager = product;
+        var mn = Add<NumberNewTextElement>(mesh);
+        mn.elementName = "Number";
+        mn.text = "34"; mn.fontSize = 10; mn.font = Fonts[0]; mn.fonts = Fonts;
+        mn.fontAssets = new[] { new TMP_FontAsset(), new TMP_FontAsset(), new TMP_FontAsset() };
+        mn.ralManager = ral; mn.paintedColors = PaintedColors;
+        mn.boxColider = Add<BoxCollider>(mesh);
+
         Button("Add Number", toolbar, product, "AddElementGUI", BaseElement.NUMBER_TEXT);
         Add<Toggle>(Go("3D View", toolbar)).onValueChanged.AddPersistentListener(product, "SetView3D");
         Add<JSONManager>(Go("JSON Manager")).lpm = product;
