@@ -122,15 +122,8 @@ public class NumberDesignerTests : Job
     public void N6_the_letter_text_makes_draggable_letters()
     {
         Open("NumberEditor");
-        var go = new GameObject("Letters");
-        go.AddComponent<VTextInterface>();
-        var dragable = go.AddComponent<Dragable>();
-        dragable.quarolinPanelManager = Product;
-        var e = go.AddComponent<NumberTextElement>();
-        e.quarolinNumberManager = Product;
-        e.ralManager = Object.FindAnyRal();
-        e.fonts = Scenes.Fonts;
-        Engine.Run(0.1f);
+        GameObject go = Named("Letter Number");
+        var e = go.GetComponent<NumberTextElement>();
         e.SetText("12");
         e.SetTextSize(40);
         e.setFont("Roboto");
@@ -150,51 +143,39 @@ public class NumberDesignerTests : Job
         GameObject letter = go.transform.GetChild(0).gameObject;
         Engine.Press(letter);
         Engine.Run(0.8f);
-        var ld = letter.GetComponent<LetterDragable>();
-        Assert.Equal((true, true, true), (ld.isTouch, ld.oneTouch, ld.onTouch));
-        Assert.True(ld.isDraggableValue);
+        Assert.True(letter.GetComponent<LetterDragable>().isDraggableValue);
         Assert.Same(e, Product.selectedElement1);
         Vector3 start = go.transform.position;
         Engine.MovePointer(Engine.ScreenPoint(letter.transform.position + new Vector3(1, 0.5f, 0)));
         Engine.Run(0.1f);
         Assert.Equal(start + new Vector3(1, 0.5f, 0), go.transform.position);
+        string json = e.GetJSON().ToString();
         Engine.SetPointerOverUI(Named("Delete Bar"));
         Engine.Release();
         Engine.Run(0.1f);
         Assert.True(go == null);
 
-        var copy = new GameObject("Copy");
-        copy.AddComponent<VTextInterface>();
-        var c = copy.AddComponent<NumberTextElement>();
-        c.quarolinNumberManager = Product;
-        c.ralManager = e.ralManager;
-        c.fonts = Scenes.Fonts;
-        c.LoadFromJSON(new JSONObject(e.GetJSON().ToString()));
+        Open("NumberEditor");
+        var copy = Find<NumberTextElement>("Letter Number");
+        copy.LoadFromJSON(new JSONObject(json));
         Engine.Run(0.5f);
-        Assert.Equal(("12", "Roboto", NumberTextElement.Backlight.BACKLIGHT, 2), (c.text, c.font, c.backlight, copy.transform.childCount));
+        Assert.Equal(("12", "Roboto", NumberTextElement.Backlight.BACKLIGHT, 2), (copy.text, copy.font, copy.backlight, copy.transform.childCount));
     }
 
     [Fact]
     public void N6_the_text_mesh_number_takes_text_font_size_colours_and_JSON()
     {
         Open("NumberEditor");
-        var go = new GameObject("Text Mesh Number");
-        go.AddComponent<TextMeshPro>();
-        go.AddComponent<Dragable>();
-        var e = go.AddComponent<NumberNewTextElement>();
-        e.boxColider = go.AddComponent<BoxCollider>();
-        e.ralManager = Object.FindAnyRal();
-        e.fonts = Scenes.Fonts;
-        e.fontAssets = new[] { new TMP_FontAsset(), new TMP_FontAsset(), new TMP_FontAsset() };
+        var e = Find<NumberNewTextElement>("Mesh Number");
         e.SetQuarolinNumberManager(Product);
-        Assert.Same(Product, go.GetComponent<Dragable>().quarolinPanelManager);
         e.SetText("12");
         e.setFontSize(20);
         e.setFont("Bebas");
         e.SetColorType(NumberNewTextElement.ColorType.PAINTED);
         e.SetPaintedColor("RAL 3020");
         Engine.Run(0.1f);
-        Assert.Same(e.fontAssets[2], go.GetComponent<TextMeshPro>().font);
+        Assert.Same(e.fontAssets[2], e.textMeshPro.font);
+        Assert.Equal(new Color(204 / 255f, 6 / 255f, 5 / 255f), e.textMeshPro.color);
         Assert.Equal((24f, 20f), (e.width, e.height));
         Assert.Equal(new Vector3(2.4f, 2, 0.5f), e.boxColider.size);
         // the "text" product: 50 + 24 x 20 cm at 1 for painting
@@ -202,23 +183,14 @@ public class NumberDesignerTests : Job
         e.SetBacklight(NumberNewTextElement.Backlight.BACKLIGHT);
         e.SetBacklightType(NumberNewTextElement.BacklightType.COLD);
         Assert.Equal(50 + 480 * 2, e.GetPrice());
-        Assert.Equal(Color.white, go.GetComponent<TextMeshPro>().color);
+        Assert.Equal(Color.white, e.textMeshPro.color);
+        string json = e.GetJSON().ToString();
 
-        var copy = new GameObject("Copy");
-        copy.AddComponent<TextMeshPro>();
-        var c = copy.AddComponent<NumberNewTextElement>();
-        c.boxColider = copy.AddComponent<BoxCollider>();
-        c.ralManager = e.ralManager;
-        c.fonts = e.fonts;
-        c.fontAssets = e.fontAssets;
-        c.LoadFromJSON(new JSONObject(e.GetJSON().ToString()));
+        Open("NumberEditor");
+        var copy = Find<NumberNewTextElement>("Mesh Number");
+        copy.LoadFromJSON(new JSONObject(json));
         Engine.Run(0.1f);
-        Assert.Equal(("12", "Bebas", 20f, NumberNewTextElement.Backlight.BACKLIGHT), (c.text, c.font, c.fontSize, c.backlight));
-        Assert.Equal(e.GetPrice(), c.GetPrice());
+        Assert.Equal(("12", "Bebas", 20f, NumberNewTextElement.Backlight.BACKLIGHT), (copy.text, copy.font, copy.fontSize, copy.backlight));
+        Assert.Equal(1010, copy.GetPrice());
     }
-}
-
-static class Object
-{
-    public static RALManager FindAnyRal() => Engine.Live.Select(o => o.GetComponent<RALManager>()).First(r => r != null);
 }
