@@ -126,6 +126,7 @@ public static class Program
         }
         if (DialogManager.current is Dialog d)
             Console.WriteLine("  [" + (d.isPrompt ? "prompt" : "dialog") + "] " + d.title + ": " + d.body + " (affirm: " + d.affirmativeText + ", dismiss: " + d.dismissiveText + ")");
+        if (Cursor.current != null) Console.WriteLine("  [cursor] " + Cursor.current.name);
         if (ToastManager.last != null) Console.WriteLine("  [toast] " + ToastManager.last);
         foreach (string url in Application.OpenedURLs.Skip(urlsShown)) Console.WriteLine("  [open url] " + url);
         urlsShown = Application.OpenedURLs.Count;

@@ -291,7 +291,7 @@ public static class Scenes
         var steel = Mat("Stainless Steel");
         var custom = Mat("Custom");
         var random = Mat("Random");
-        var cursor = new Texture2D(32, 32);
+        var cursor = new Texture2D(32, 32) { name = "Move Cursor" };
 
         // the panel
         var panelHolder = Add<QuarolinPanelHolder>(Go("Quarolin Panel Holder"));
