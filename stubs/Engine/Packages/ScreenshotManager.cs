@@ -10,7 +10,7 @@ public class ScreenshotManager : MonoBehaviour
     public static void SaveScreenshot(string fileName, string albumName, string fileType)
     {
         var shot = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
-        Color background = Camera.main != null ? Camera.main.backgroundColor : Color.black;
+        Color background = Camera.main != null ? Camera.main.backgroundColor : Color.clear;
         var pixels = new Color[Screen.width * Screen.height];
         for (int i = 0; i < pixels.Length; i++) pixels[i] = background;
         shot.SetPixels(pixels);

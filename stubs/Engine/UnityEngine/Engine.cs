@@ -43,9 +43,6 @@ namespace UnityEngine
         public static IEnumerable<GameObject> All => objects.Where(o => !o.destroyed && !o.IsAsset).ToList();
         public static IEnumerable<GameObject> Live => objects.Where(o => !o.destroyed && o.activeInHierarchy && !o.IsAsset).ToList();
 
-        public static T Find<T>(string name) where T : Component =>
-            Live.Where(o => o.name == name).Select(o => o.GetComponent<T>()).FirstOrDefault(c => c != null);
-
         // ---- messages ----
         static MethodInfo Method(Type type, string name, int args)
         {
@@ -333,7 +330,7 @@ namespace UnityEngine
         public static void LoadScene(string name)
         {
             if (!Scenes.ContainsKey(name)) throw new ArgumentException("No scene named " + name);
-            foreach (GameObject go in objects.Where(o => o.transform.parent == null && !o.keepOnLoad).ToList()) DestroyNow(go);
+            foreach (GameObject go in objects.Where(o => o.transform.parent == null).ToList()) DestroyNow(go);
             objects.RemoveAll(o => o.destroyed);
             invokes.RemoveAll(i => i.target.destroyed);
             coroutines.RemoveAll(c => c.owner.destroyed);

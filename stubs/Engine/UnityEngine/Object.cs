@@ -9,7 +9,6 @@ using System.Reflection;
 namespace UnityEngine
 {
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
 
     public class Object
     {
@@ -36,13 +35,12 @@ namespace UnityEngine
 
         /// <summary>Takes effect at the end of the frame, as in Unity.</summary>
         public static void Destroy(Object obj) { if (!(obj is null)) Engine.destroyQueue.Add(obj); }
-        public static void DontDestroyOnLoad(Object obj) { Engine.RootOf(obj).keepOnLoad = true; }
     }
 
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool activeSelf_ = true, keepOnLoad, asset;
+        internal bool activeSelf_ = true, asset;
         public string tag = "Untagged";
         public int layer;
         public Transform transform { get; private set; }
@@ -134,7 +132,6 @@ namespace UnityEngine
             get => _enabled;
             set { if (_enabled == value) return; _enabled = value; if (!(gameObject is null)) Engine.Refresh(gameObject); }
         }
-        public bool isActiveAndEnabled => _enabled && gameObject.activeInHierarchy;
     }
 
     public class Coroutine
@@ -149,12 +146,8 @@ namespace UnityEngine
     {
         public static void print(object message) => Debug.Log(message);
         public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.time + time));
-        public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.target == this && i.method == methodName);
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-        public void StopAllCoroutines() => Engine.coroutines.RemoveAll(c => c.owner == this);
     }
-
-    public enum Space { World, Self }
 
     public class Transform : Component, IEnumerable
     {

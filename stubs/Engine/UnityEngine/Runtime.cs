@@ -111,13 +111,11 @@ namespace UnityEngine
         public static bool HasKey(string key) => prefs.ContainsKey(key);
         public static void DeleteKey(string key) => prefs.Remove(key);
         public static void DeleteAll() => prefs.Clear();
-        public static void Save() { }
     }
 
     public static class Debug
     {
         public static void Log(object message) => Console.Error.WriteLine(message);
-        public static void LogWarning(object message) => Console.Error.WriteLine(message);
         public static void LogError(object message) => Console.Error.WriteLine(message);
     }
 
@@ -200,8 +198,6 @@ namespace UnityEngine
         }
 
         public Color GetPixel(int x, int y) => pixels[Math.Clamp(y, 0, height - 1) * width + Math.Clamp(x, 0, width - 1)];
-        public void SetPixel(int x, int y, Color c) => pixels[y * width + x] = c;
-        public Color[] GetPixels() => (Color[])pixels.Clone();
         public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
         {
             if (x < 0 || y < 0 || x + blockWidth > width || y + blockHeight > height) throw new ArgumentException("Texture rectangle is out of bounds");
@@ -282,7 +278,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger = true;
     }
 
     public class BoxCollider : Collider
@@ -293,7 +288,6 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public bool isKinematic = true;
     }
 
     public class FixedJoint : Component
