@@ -34,12 +34,11 @@ public class VTextInterface : MonoBehaviour
                 letter.transform.SetParent(transform, false);
             }
         }
-        int n = 0;
-        for (int i = 0; i < transform.childCount; i++)
+        // The letters are the last children; the ones before them are old letters waiting to be destroyed.
+        for (int i = 0; i < renderText.Length; i++)
         {
-            Transform t = transform.GetChild(i);
-            if (t.gameObject == null || i < transform.childCount - renderText.Length) continue;
-            t.localPosition = new Vector3((n++ + 0.5f) * 0.6f * layout.Size, 0.5f * layout.Size, 0);
+            Transform t = transform.GetChild(transform.childCount - renderText.Length + i);
+            t.localPosition = new Vector3((i + 0.5f) * 0.6f * layout.Size, 0.5f * layout.Size, 0);
             t.localScale = new Vector3(0.6f * layout.Size, layout.Size, parameter.Depth * layout.Size);
         }
         built = renderText;
