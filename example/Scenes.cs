@@ -465,25 +465,7 @@ public static class Scenes
         product.descriptionText = Label("Description", product.descriptionPanel);
         Button("Describe", toolbar, product, "DisplayDescription");
         Button("Close Description", product.descriptionPanel, product.descriptionPanel, "SetActive", false);
-        var json = Add<JSONManager>(Go("JSON Manager"));
-        json.lpm = product;
-        var summaryRow = Engine.NewPrefab("Summary Row");
-        var sr = Add<OrderSummaryElement>(summaryRow);
-        sr.titleText = Label("Summary Title", summaryRow);
-        sr.priceText = Label("Summary Price", summaryRow);
-        var summary = Add<OrderSummary>(Go("Order Summary", canvas, false));
-        summary.panel = summary.gameObject;
-        summary.quarolinProduct = product;
-        summary.holder = Go("Summary Rows", summary.gameObject);
-        summary.prefabSummaryOrderElement = summaryRow;
-        summary.totalPriceText = Label("Summary Total", summary.gameObject);
-        summary.orderButton = Button("Order", summary.gameObject, summary, "AddProjectToCart");
-        summary.turnOn = Button("Screenshot Mode On", summary.gameObject, toolbar, "SetActive", false);
-        summary.turnOff = Button("Screenshot Mode Off", summary.gameObject, toolbar, "SetActive", true);
-        summary.serverApi = api;
-        summary.jsonManager = json;
-        Button("Close Summary", summary.gameObject, summary.gameObject, "SetActive", false);
-        Button("Summary", toolbar, summary, "Active");
+        Summary(canvas, toolbar, product, api);
 
         // views
         Button("Side View", toolbar, product, "SetActiveSideCamera");
@@ -542,7 +524,37 @@ public static class Scenes
         Button("Old Add Camera", old.gameObject, old, "addObjectCamera");
         Button("Open Old Properties", toolbar, old.gameObject, "SetActive", true);
 
-        // menus and guide
+        Menus(canvas);
+        Guide(canvas);
+    }
+
+    /// <summary>The order summary (its rows, total and Order button) and the loader that saves the project.</summary>
+    static void Summary(GameObject canvas, GameObject toolbar, QuarolinProduct product, ServerAPI api)
+    {
+        var json = Add<JSONManager>(Go("JSON Manager"));
+        json.lpm = product;
+        var summaryRow = Engine.NewPrefab("Summary Row");
+        var sr = Add<OrderSummaryElement>(summaryRow);
+        sr.titleText = Label("Summary Title", summaryRow);
+        sr.priceText = Label("Summary Price", summaryRow);
+        var summary = Add<OrderSummary>(Go("Order Summary", canvas, false));
+        summary.panel = summary.gameObject;
+        summary.quarolinProduct = product;
+        summary.holder = Go("Summary Rows", summary.gameObject);
+        summary.prefabSummaryOrderElement = summaryRow;
+        summary.totalPriceText = Label("Summary Total", summary.gameObject);
+        summary.orderButton = Button("Order", summary.gameObject, summary, "AddProjectToCart");
+        summary.turnOn = Button("Screenshot Mode On", summary.gameObject, toolbar, "SetActive", false);
+        summary.turnOff = Button("Screenshot Mode Off", summary.gameObject, toolbar, "SetActive", true);
+        summary.serverApi = api;
+        summary.jsonManager = json;
+        Button("Close Summary", summary.gameObject, summary.gameObject, "SetActive", false);
+        Button("Summary", toolbar, summary, "Active");
+    }
+
+    /// <summary>The menus, with the way back to the main menu.</summary>
+    static void Menus(GameObject canvas)
+    {
         var menus = Add<MenuManager>(Go("Menu Manager"));
         menus.menu = Menu("Menu", canvas);
         menus.elementsMenu = Menu("Elements Menu", canvas);
@@ -550,7 +562,6 @@ public static class Scenes
         Button("Open Elements Menu", canvas, menus, "OpenElementsMenu");
         Button("Close Menus", canvas, menus, "CloseAll");
         Button("Return To Menu", menus.menu.animation.rectTransform, menus.menu, "MenuReturnButton");
-        Guide(canvas);
     }
 
     static void Guide(GameObject canvas)
@@ -575,7 +586,7 @@ public static class Scenes
     // ---- NumberEditor ----
     public static void NumberEditor()
     {
-        Services();
+        var api = Services();
         var ral = Ral();
         var camera = MainCamera(5);
         var wrong = Mat("Wrong");
@@ -631,6 +642,8 @@ public static class Scenes
         Add<VTextInterface>(letters).RenderText = "21";
         var letterDrag = Add<Dragable>(letters);
         letterDrag.quarolinPanelManager = product;
+        letterDrag.grid = product.grid;
+        letterDrag.deleteBar = product.deleteBar;
         var ln = Add<NumberTextElement>(letters);
         ln.quarolinNumberManager = product;
         ln.elementName = "Number";
@@ -641,17 +654,21 @@ public static class Scenes
         mesh.transform.position = new Vector3(3, -2, 0);
         mesh.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
         Add<TextMeshPro>(mesh).text = "34";
-        Add<Dragable>(mesh).quarolinPanelManager = product;
+        var meshDrag = Add<Dragable>(mesh);
+        meshDrag.grid = product.grid;
+        meshDrag.deleteBar = product.deleteBar;
         var mn = Add<NumberNewTextElement>(mesh);
         mn.elementName = "Number";
         mn.text = "34"; mn.fontSize = 10; mn.font = Fonts[0]; mn.fonts = Fonts;
         mn.fontAssets = new[] { new TMP_FontAsset(), new TMP_FontAsset(), new TMP_FontAsset() };
         mn.ralManager = ral; mn.paintedColors = PaintedColors;
         mn.boxColider = Add<BoxCollider>(mesh);
+        mn.SetQuarolinNumberManager(product);
 
         Button("Add Number", toolbar, product, "AddElementGUI", BaseElement.NUMBER_TEXT);
         Add<Toggle>(Go("3D View", toolbar)).onValueChanged.AddPersistentListener(product, "SetView3D");
-        Add<JSONManager>(Go("JSON Manager")).lpm = product;
+        Summary(canvas, toolbar, product, api);
+        Menus(canvas);
         Guide(canvas);
     }
 }

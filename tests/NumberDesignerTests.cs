@@ -1,3 +1,4 @@
+using MaterialUI;
 using System.Linq;
 using TMPro;
 using UnityEngine;
@@ -72,7 +73,34 @@ public class NumberDesignerTests : Job
     }
 
     [Fact]
-    public void N4_shipping_class_descriptions_and_JSON()
+    public void N4_a_saved_number_project_is_ordered_with_its_price_and_shipping_class()
+    {
+        SignIn(4);
+        PlayerPrefs.SetString("project_id", "6");
+        Open("NumberEditor");
+        Engine.Press(Number(1).gameObject);
+        Engine.Release();
+        Set("Number Size", 100);
+        Assert.Equal(2, Product.GetShippingClass());
+        Tap("Summary");
+        // 80 + 60 x 100 cm at 0.06, and 50 for painting; the 40 cm "5" costs 187
+        Assert.Equal(new[] { "Number (5)", "Number (A)" }, Texts("Summary Title"));
+        Assert.Equal("Total 157.44 €", TextOf("Summary Total"));
+        Tap("Order");
+        DialogManager.Affirm();
+        Engine.Run(1.5f);
+        Assert.Equal((".NUMBER", "157.44 €"), (TextOf("Cart Title"), TextOf("Cart Price")));
+        string cart = new System.Net.Http.HttpClient().GetStringAsync(ServerAPI.SERVER_URL + "cart/get.json?userId=4").Result;
+        Assert.Contains("\"price\":677,\"shipping\":2", cart);
+
+        Tap("Open Project");
+        Engine.Run(1);
+        Assert.Equal(new[] { "5", "A" }, Product.elements.Cast<NumberTextElement2>().Select(e => e.text));
+        Assert.Equal((100f, 677f), (Number(1).fontSize, Product.GetTotalPrice()));
+    }
+
+    [Fact]
+    public void N4_shipping_classes_and_descriptions()
     {
         Open("NumberEditor");
         Product.AddElementGUI(BaseElement.NUMBER_TEXT);
@@ -84,17 +112,6 @@ public class NumberDesignerTests : Job
         Assert.StartsWith("Number\nX=0 cm\ny=200 cm\nWidth=42", Number(1).GetDescription());
         Assert.EndsWith(" cm\nHeight=70 cm\nSize=70\nFont=Arial\nText=7\nColor type=PAINTED\nPainting color=RAL 9005\n", Number(1).GetDescription());
         Assert.Equal(Number(0).GetDescription() + "\n" + Number(1).GetDescription() + "\n", Product.GetAllDescriptions());
-        Assert.Equal("Number (7)", Number(1).GetElementName());
-        Assert.Equal(Product.totalPrice, Number(0).GetPrice() + Number(1).GetPrice());
-
-        string json = Product.GetJSON();
-        Open("NumberEditor");
-        Product.elements.Clear();
-        Product.LoadFromJSON(new JSONObject(json));
-        Engine.Run(1);
-        Assert.Equal(new[] { "1", "7" }, Product.elements.Cast<NumberTextElement2>().Select(e => e.text));
-        Assert.Equal(70f, Number(1).GetComponent<TextMeshPro>().fontSize);
-        Assert.Equal(json, Product.GetJSON());
     }
 
     [Fact]
@@ -163,11 +180,18 @@ public class NumberDesignerTests : Job
     }
 
     [Fact]
-    public void N6_the_text_mesh_number_takes_text_font_size_colours_and_JSON()
+    public void N6_the_text_mesh_number_drags_and_takes_text_font_size_colours_and_JSON()
     {
         Open("NumberEditor");
         var e = Find<NumberNewTextElement>("Mesh Number");
-        e.SetQuarolinNumberManager(Product);
+        Engine.Press(e.gameObject);
+        Engine.Run(1);
+        Engine.MovePointer(Engine.ScreenPoint(new Vector3(2, 1, 0)));
+        Engine.Run(0.1f);
+        Engine.Release();
+        Engine.Run(0.1f);
+        Assert.Equal(new Vector3(2, 1, 0), e.transform.position);
+        Assert.Empty(Engine.Errors);
         e.SetText("12");
         e.setFontSize(20);
         e.setFont("Bebas");

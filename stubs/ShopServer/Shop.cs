@@ -112,7 +112,7 @@ public static class Shop
                 return J(cart.Where(c => c.user == userId).Select(c =>
                 {
                     Project p = projects.FirstOrDefault(x => x.id == c.project);
-                    return new { projectId = c.project.ToString(), type = p?.type ?? "", c.price, img = p == null ? "" : Img(r, p) };
+                    return new { projectId = c.project.ToString(), type = p?.type ?? "", c.price, c.shipping, img = p == null ? "" : Img(r, p) };
                 }).ToList());
         });
 
