@@ -107,6 +107,17 @@ public static class Program
         }
     }
 
+    /// <summary>A part's colour: its text's, else its renderer's material and colour.</summary>
+    static string Colour(GameObject go)
+    {
+        Color32 c;
+        string name = "";
+        if (go.GetComponent<TMPro.TextMeshPro>() is TMPro.TextMeshPro t) c = t.color;
+        else if (go.GetComponent<Renderer>()?.material is Material m) { c = m.color; name = m.name + " "; }
+        else return "";
+        return ", " + name + "colour " + c.r + "-" + c.g + "-" + c.b;
+    }
+
     public static void PrintScreen()
     {
         Console.WriteLine("== " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + " ==");
@@ -114,13 +125,14 @@ public static class Program
         {
             if (go.GetComponent<Text>() is Text t && t.enabled && !string.IsNullOrEmpty(t.text)) Console.WriteLine("  " + go.name + ": " + t.text.Replace("\n", " | "));
             if (go.GetComponent<Button>() is Button b && !b.interactable) Console.WriteLine("  " + go.name + ": (greyed out)");
-            if (go.tag == "Element")
+            if (go.tag == "Element" || go.GetComponent<PanelElement>() != null)
             {
                 Renderer r = go.transform.Find("Status")?.GetComponent<Renderer>();
-                Console.WriteLine("  [part] " + go.name + " at " + (Vector2)go.transform.position + (r != null && r.enabled ? ", marked " + r.material.name : ""));
+                Console.WriteLine("  [part] " + go.name + " at " + (Vector2)go.transform.position + Colour(go) + (r != null && r.enabled ? ", marked " + r.material.name : ""));
             }
             if (go.GetComponent<Camera>() is Camera c && c.enabled)
                 Console.WriteLine("  [camera] " + go.name + (c.orthographic ? " size " + c.orthographicSize : " field of view " + c.fieldOfView));
+            if (go.GetComponent<Resize>() != null) Console.WriteLine("  [resized] " + go.name + " scale " + go.transform.localScale);
             if (go.GetComponent<Slider>() is Slider sl) Console.WriteLine("  " + go.name + ": slider at " + sl.value);
             if (go.GetComponent<Image>() is Image i && i.sprite != null) Console.WriteLine("  " + go.name + ": image " + i.sprite.texture.width + "x" + i.sprite.texture.height);
         }
@@ -128,6 +140,7 @@ public static class Program
             Console.WriteLine("  [" + (d.isPrompt ? "prompt" : "dialog") + "] " + d.title + ": " + d.body + " (affirm: " + d.affirmativeText + ", dismiss: " + d.dismissiveText + ")");
         if (Cursor.current != null) Console.WriteLine("  [cursor] " + Cursor.current.name);
         if (ToastManager.last != null) Console.WriteLine("  [toast] " + ToastManager.last);
+        ToastManager.last = null;
         foreach (string url in Application.OpenedURLs.Skip(urlsShown)) Console.WriteLine("  [open url] " + url);
         urlsShown = Application.OpenedURLs.Count;
     }

@@ -289,7 +289,6 @@ public static class Scenes
         var wrong = Mat("Wrong");
         var drag = Mat("Drag");
         var steel = Mat("Stainless Steel");
-        var custom = Mat("Custom");
         var random = Mat("Random");
         var cursor = new Texture2D(32, 32) { name = "Move Cursor" };
 
@@ -301,7 +300,7 @@ public static class Scenes
         panel.elementName = "Panel";
         panel.ralManager = ral;
         panel.stainlessSteelMaterial = steel;
-        panel.customlMaterial = custom;
+        panel.customlMaterial = Mat("Panel Custom");
         panel.customlMaterialRandom = random;
         panel.paintedColors = PaintedColors;
         Add<Renderer>(front).material = steel;
@@ -322,6 +321,7 @@ public static class Scenes
         panel.box = box;
         var holder = Go("Holder", panelHolder.gameObject);
         holder.transform.localPosition = new Vector3(0, 0, -0.05f);
+        holder.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
         Add<Rigidbody>(holder);
         Add<FixedJoint>(holder).connectedBody = front.GetComponent<Rigidbody>();
         panelHolder.frontPanelCube = front;
@@ -329,6 +329,7 @@ public static class Scenes
         panelHolder.holder = holder;
 
         var side = Go("Side Camera");
+        side.tag = "MainCamera";
         Add<Camera>(side).enabled = false;
         Add<FixedJoint>(side).connectedBody = front.GetComponent<Rigidbody>();
         var grid = Go("Grid", null, false);
@@ -351,7 +352,7 @@ public static class Scenes
         // the parts' prefabs
         var mailbox = Part<MailBoxElement>("Mailbox", BaseElement.MAILBOX, new Vector3(0.3f, 0.2f, 0.1f), wrong, drag, cursor, typeof(SelectableElement));
         var mb = mailbox.GetComponent<MailBoxElement>();
-        mb.ralManager = ral; mb.stainlessSteelMaterial = steel; mb.customlMaterial = custom; mb.customlMaterialRandom = random; mb.paintedColors = PaintedColors;
+        mb.ralManager = ral; mb.stainlessSteelMaterial = steel; mb.customlMaterial = Mat("Mailbox Custom"); mb.customlMaterialRandom = random; mb.paintedColors = PaintedColors;
         mb.wide3DModel = Go("Wide", mailbox);
         mb.slim3DModel = Go("Slim", mailbox, false);
         Add<Renderer>(mb.wide3DModel).material = steel;
@@ -364,7 +365,7 @@ public static class Scenes
         tmp.text = "Text"; tmp.fontSize = 5;
         te.text = "Text"; te.fontSize = 5; te.font = Fonts[0]; te.fonts = Fonts;
         te.fontAssets = new[] { new TMP_FontAsset(), new TMP_FontAsset(), new TMP_FontAsset() };
-        te.ralManager = ral; te.customlMaterial = custom; te.customlMaterialRandom = random; te.paintedColors = PaintedColors;
+        te.ralManager = ral; te.customlMaterial = Mat("Text Custom"); te.customlMaterialRandom = random; te.paintedColors = PaintedColors;
         te.status = text.transform.Find("Status");
         te.boxColider = text.GetComponent<BoxCollider>();
         te.textMeshPro = tmp;
@@ -522,6 +523,10 @@ public static class Scenes
         back.box = Go("Old Box", oldPanel);
         Button("Old Select Panel", old.gameObject, old, "selectObject", "Panel", oldPanel).onClick.AddPersistentListener(old.panelManager, "setGameObject", oldPanel);
         Button("Old Add Camera", old.gameObject, old, "addObjectCamera");
+        old.resize = Add<Resize>(Go("Resized Box"));
+        old.widthSlider = Add<MaterialSlider>(Go("Old Resize Width", old.gameObject));
+        old.widthSlider.slider = Slider("Old Resize Width Slider", old.gameObject, 0.1f, 3, 1);
+        old.widthSlider.slider.onValueChanged.AddPersistentListener(old, "onValueChange");
         Button("Open Old Properties", toolbar, old.gameObject, "SetActive", true);
 
         Menus(canvas);

@@ -141,7 +141,6 @@ public class MainMenuTests : Job
     {
         Application.systemLanguage = SystemLanguage.Polish;
         Open("Mobile Menu");
-        Application.systemLanguage = SystemLanguage.English;
         Assert.Equal("PLN", PlayerPrefs.GetString("CURRENCY"));
         Assert.Equal(4.3f, PlayerPrefs.GetFloat("EUR"));
         Assert.Equal(" zł", CurrencyDownloader.GetCurrencyName());

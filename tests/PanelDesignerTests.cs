@@ -52,7 +52,8 @@ public class PanelDesignerTests : Job
         Assert.Equal("RAL 7016", Panel.paintedColor);
         Assert.Equal(2, Product.elements.Count);
         Assert.Equal(2, Product.elements.OfType<IntercomAnalogElement>().Single().intercoms);
-        Assert.Equal(-0.2f, ((BaseElement)Product.elements[0]).GetX(), 3);
+        Assert.Equal(-2f, ((BaseElement)Product.elements[0]).GetX(), 3);
+        Assert.Equal(0.25f, ((BaseElement)Product.elements[1]).transform.position.x, 3);
     }
 
     [Fact]
@@ -143,6 +144,11 @@ public class PanelDesignerTests : Job
         Set("Width", 120);
         Assert.Equal(1.2f, Panel.height, 3);
         Assert.Equal(0.9f, Panel.width, 3);
+        var mailbox = (MailBoxElement)Add(BaseElement.MAILBOX);
+        mailbox.SetPaintedColor("RAL 9005");
+        Product.SetSelectedElement(Panel);
+        Engine.Run(0.1f);
+        Assert.Equal((0.9f, 1.2f), (Panel.width, Panel.height));
 
         Set("Panel Color Type", 1);
         Set("Panel Color", 3);
@@ -155,6 +161,7 @@ public class PanelDesignerTests : Job
         custom.onEndEdit.Invoke(custom.text);
         Assert.Equal("RAL 6005", Panel.customColor);
         Assert.Equal(new Color(47 / 255f, 69 / 255f, 56 / 255f), Panel.GetComponent<Renderer>().material.color);
+        Assert.Equal(new Color(10 / 255f, 10 / 255f, 10 / 255f), mailbox.GetComponent<Renderer>().material.color);
         Set("Panel Color Type", 0);
         Assert.Same(Panel.stainlessSteelMaterial, Panel.GetComponent<Renderer>().material);
         Assert.Empty(Engine.Errors);
@@ -204,8 +211,9 @@ public class PanelDesignerTests : Job
     {
         Open("PanelEditor");
         var intercom = (IntercomAnalogElement)Add(BaseElement.INTERCOM_ANALOG);
+        intercom.intercoms = 2;
         Product.SetSelectedElement(intercom);
-        Tap("Intercoms Up");
+        Assert.Equal("2", TextOf("Intercoms Count"));
         Tap("Intercoms Up");
         Assert.Equal(3, intercom.intercoms);
         Assert.Equal("3", TextOf("Intercoms Count"));
@@ -292,7 +300,7 @@ public class PanelDesignerTests : Job
         Engine.Run(0.2f);
         Engine.Release();
         Engine.Run(0.1f);
-        Assert.Equal(0.25f, intercom.GetX(), 3);
+        Assert.StartsWith("Intercom\nX=25 cm\nY=0 cm", intercom.GetDescription());
         Assert.True(mailbox.IsCorrect());
         Assert.True(intercom.IsCorrect());
         Assert.False(intercom.transform.Find("Status").GetComponent<Renderer>().enabled);
@@ -350,7 +358,7 @@ public class PanelDesignerTests : Job
         Assert.Equal("Some elements are wrong positioned", ToastManager.last);
         Assert.False(Named("Order Summary").activeSelf);
 
-        intercom.SetX(0.25f);
+        intercom.SetX(2.5f);
         Engine.Run(0.1f);
         Tap("Summary");
         Assert.True(Named("Order Summary").activeSelf);
@@ -412,6 +420,7 @@ public class PanelDesignerTests : Job
         Rigidbody body = Find<FixedJoint>("Side Camera").connectedBody;
         Tap("Side View");
         Assert.Null(Find<FixedJoint>("Side Camera").connectedBody);
+        Assert.Same(Find<Camera>("Side Camera"), Camera.main);
         Assert.True(Find<Camera>("Side Camera").enabled);
         Assert.False(Find<Camera>("Main Camera").enabled);
         Tap("Main View");
@@ -494,6 +503,7 @@ public class PanelDesignerTests : Job
             Assert.Empty(clone.GetComponentsInChildren<Dragable>());
             Assert.Empty(clone.GetComponentsInChildren<Status>());
             Assert.Equal(new Vector3(0, 0.06f, 0), clone.transform.localPosition);
+            Assert.Equal(Vector3.zero, Named(target).GetComponentsInChildren<PanelElement>().Single().transform.localPosition);
         }
         Assert.Empty(Named("Target Holder 2").GetComponentsInChildren<FixedJoint>());
         Assert.False(Named("Quarolin Panel Holder").activeSelf);
@@ -595,10 +605,8 @@ public class PanelDesignerTests : Job
         Set("Old Width Slider", 120);
         Tap("Old Apply");
         Assert.Equal(new Vector3(1.2f, 1, 0.25f), oldPanel.transform.localScale);
-        props.resize = oldPanel.AddComponent<Resize>();
-        props.widthSlider = props.panelManager.widthSlider;
-        props.onValueChange();
-        Assert.Equal(120f, oldPanel.transform.localScale.x, 3);
+        Set("Old Resize Width Slider", 2);
+        Assert.Equal(2f, props.resize.transform.localScale.x, 3);
 
         var back = oldPanel.GetComponent<BackPanelElement>();
         back.SetWidth(1);

@@ -38,6 +38,7 @@ public abstract class Job
         ToastManager.last = null;
         Application.OpenedURLs.Clear();
         I2.Loc.LocalizationManager.CurrentLanguage = "English";
+        Application.systemLanguage = SystemLanguage.English;
         Engine.Errors.Clear();
     }
 

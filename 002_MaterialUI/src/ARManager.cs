@@ -77,7 +77,7 @@ public class ARManager : MonoBehaviour {
                 newFrontPanelCube = Instantiate(frontPanelCube, imageTargetHolder.transform.position, Quaternion.identity);
                 // A second copy is made for the second target; later its joint and rigidbody are
                 // removed so only the first copy is physically linked.
-                newFrontPanelCube2 =  Instantiate(frontPanelCube, imageTargetHolder.transform.position, Quaternion.identity);
+                newFrontPanelCube2 =  Instantiate(frontPanelCube, imageTargetHolder2.transform.position, Quaternion.identity);
                 // Only the children of the clones are removed, keeping the root object itself.
                 for (int i = 0; i < newFrontPanelCube.transform.childCount;i++) {
                     print("Name= "+  newFrontPanelCube.transform.GetChild(i).gameObject.name);

@@ -14,6 +14,7 @@ public class CounterUI : QuarolinDropdown {
         {
             print("QUAROLIN DROPDOWN SET value=" + value);
             _value = value;
+            text.text = "" + _value;
         }
 
         get

@@ -38,9 +38,11 @@ public class PanelElementManagerWeb : BaseElementManager, IPointerUpHandler
     public override void SetElement(BaseElement baseElement) {
         panelElement = (PanelElement)baseElement;
 
-        // Sliders work in cm while the element stores metres, hence the factor of 100.
-        widthSlider.value = panelElement.GetWidth()*100;
-        heightSlider.value = panelElement.GetHeight()*100;
+        // Sliders work in cm while the element stores metres, hence the factor of 100; in vertical
+        // layout they hold the height and width, as UpdateWidth and UpdateHeight read them.
+        bool horizontal = panelElement.layout == PanelElement.Layout.HORIZONTAL;
+        widthSlider.value = (horizontal ? panelElement.GetWidth() : panelElement.GetHeight())*100;
+        heightSlider.value = (horizontal ? panelElement.GetHeight() : panelElement.GetWidth())*100;
         depthSlider.value = panelElement.GetDepth()*100;
 
         UpdateWholeDimmensions();

@@ -39,6 +39,7 @@ public static class Shop
                     id = next++, customer = (int)p["customer"], type = (string)p["type"], title = (string)p["title"],
                     json = p["json"].ToJsonString(), favourite = (int?)p["favourite"] ?? 0, recommended = (int?)p["recommended"] ?? 0,
                     titlePL = (string)p["titlePL"] ?? "", titleEN = (string)p["titleEN"] ?? "",
+                    img = p["img"] is JsonNode img ? Convert.FromBase64String((string)img) : null,
                 });
 
         string Img(HttpRequest r, Project p) => p.img == null ? "" : $"{r.Scheme}://{r.Host}/img/{p.id}.jpg";

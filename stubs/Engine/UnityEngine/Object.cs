@@ -165,11 +165,16 @@ namespace UnityEngine
 
         public void SetParent(Transform p, bool worldPositionStays = true)
         {
-            Vector3 pos = position; Quaternion rot = rotation;
+            Vector3 pos = position, scale = lossyScale; Quaternion rot = rotation;
             _parent?.children.Remove(this);
             _parent = p;
             p?.children.Add(this);
-            if (worldPositionStays) { position = pos; rotation = rot; }
+            if (worldPositionStays)
+            {
+                position = pos; rotation = rot;
+                Vector3 s = p is null ? Vector3.one : p.lossyScale;
+                localScale = new Vector3(s.x == 0 ? 0 : scale.x / s.x, s.y == 0 ? 0 : scale.y / s.y, s.z == 0 ? 0 : scale.z / s.z);
+            }
             Engine.Refresh(gameObject);
         }
 

@@ -89,7 +89,8 @@ namespace UnityEngine
     public static class Application
     {
         public static string version = "1.0";
-        public static SystemLanguage systemLanguage = SystemLanguage.English;
+        /// <summary>The system's language, read from the environment's LANG (pl_PL.UTF-8 gives Polish).</summary>
+        public static SystemLanguage systemLanguage = (Environment.GetEnvironmentVariable("LANG") ?? "").StartsWith("pl") ? SystemLanguage.Polish : SystemLanguage.English;
         public static readonly List<string> OpenedURLs = new List<string>();
         /// <summary>Nothing is opened: the address is recorded for the host to print.</summary>
         public static void OpenURL(string url)
