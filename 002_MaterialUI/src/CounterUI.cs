@@ -42,7 +42,6 @@ public class CounterUI : QuarolinDropdown {
         if (value < 8) {
             value++;
         }
-        text.text = "" + _value ;
     }
 
     public void Down() {
@@ -51,6 +50,5 @@ public class CounterUI : QuarolinDropdown {
         {
             value--;
         }
-        text.text = "" + _value;
     }
 }

@@ -172,8 +172,7 @@ namespace UnityEngine
             if (worldPositionStays)
             {
                 position = pos; rotation = rot;
-                Vector3 s = p is null ? Vector3.one : p.lossyScale;
-                localScale = new Vector3(s.x == 0 ? 0 : scale.x / s.x, s.y == 0 ? 0 : scale.y / s.y, s.z == 0 ? 0 : scale.z / s.z);
+                localScale = p is null ? scale : Over(scale, p.lossyScale);
             }
             Engine.Refresh(gameObject);
         }
@@ -192,9 +191,10 @@ namespace UnityEngine
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
         public Vector3 InverseTransformPoint(Vector3 p)
         {
-            Vector3 v = Quaternion.Inverse(rotation) * (p - position), s = lossyScale;
-            return new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
+            return Over(Quaternion.Inverse(rotation) * (p - position), lossyScale);
         }
+        /// <summary>v divided by s, component by component; 0 where s is 0.</summary>
+        static Vector3 Over(Vector3 v, Vector3 s) => new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Transform Find(string n) => children.FirstOrDefault(c => c.name == n);
