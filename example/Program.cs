@@ -1,6 +1,6 @@
 // The engine's part, as a console: signs in as the sign-in's stand-in, loads a scene, runs its
 // frames, takes the user's typed commands one a line and prints the screen after each.
-//   dotnet run --project example -- [scene] [--customer ID] [--email ADDRESS]
+//   dotnet run --project example -- [scene] [--customer ID] [--email ADDRESS] [--screen WIDTHxHEIGHT]
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -23,6 +23,7 @@ public static class Program
         {
             if (args[i] == "--customer") PlayerPrefs.SetInt("customer_id", int.Parse(args[++i]));
             else if (args[i] == "--email") PlayerPrefs.SetString("customer_email", args[++i]);
+            else if (args[i] == "--screen") { string[] size = args[++i].Split('x'); Screen.width = int.Parse(size[0]); Screen.height = int.Parse(size[1]); }
             else scene = args[i];
         }
         Scenes.Register();

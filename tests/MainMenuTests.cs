@@ -30,6 +30,10 @@ public class MainMenuTests : Job
         SignIn(1);
         Open("Mobile Menu");
         Assert.Equal(new[] { "Front gate panel", "House number 12" }, Texts("Favourite Title"));
+        Named("Favourites").SetActive(false);
+        Named("Favourites").SetActive(true);
+        Engine.Run(1);
+        Assert.Equal(new[] { "Front gate panel", "House number 12" }, Texts("Favourite Title"));
         Named("Favourite Title").transform.parent.Find("Open Favourite").GetComponent<Button>().onClick.Invoke();
         Engine.Run(1);
         Assert.Equal("NumberEditor", Scene);
@@ -139,6 +143,10 @@ public class MainMenuTests : Job
     [Fact]
     public void M6_the_currency_follows_the_system_language_and_keeps_the_last_rate()
     {
+        // before the first rate is downloaded
+        PlayerPrefs.SetString("CURRENCY", "EUR");
+        Assert.Equal(100f, CurrencyDownloader.GetCalculatePrice(400), 3);
+        PlayerPrefs.DeleteAll();
         Application.systemLanguage = SystemLanguage.Polish;
         Open("Mobile Menu");
         Assert.Equal("PLN", PlayerPrefs.GetString("CURRENCY"));

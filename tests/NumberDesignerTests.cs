@@ -32,6 +32,15 @@ public class NumberDesignerTests : Job
         Assert.Equal(("12", 40f, "RAL 9005"), (Number(0).text, Number(0).fontSize, Number(0).paintedColor));
         Assert.Equal("12", Number(0).GetComponent<TextMeshPro>().text);
         Assert.Equal(2f, Number(0).GetY(), 3);
+
+        // a project saved with every number deleted
+        var form = new System.Net.Http.FormUrlEncodedContent(new System.Collections.Generic.Dictionary<string, string> {
+            ["id"] = "9", ["json"] = "{\"Elements\":[]}", ["title"] = "Empty", ["type"] = "number", ["favourite"] = "0" });
+        string saved = new System.Net.Http.HttpClient().PostAsync(ServerAPI.SERVER_URL + "projects/addProject2.json", form).Result.Content.ReadAsStringAsync().Result;
+        PlayerPrefs.SetString("project_id", new JSONObject(saved)["id"].str);
+        Open("NumberEditor");
+        Assert.Empty(Product.elements);
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]

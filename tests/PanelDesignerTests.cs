@@ -94,6 +94,11 @@ public class PanelDesignerTests : Job
         I2.Loc.LocalizationManager.CurrentLanguage = "Polish";
         Product.SetSelectedElement(intercom);
         Assert.Equal("Domofon", TextOf("Title"));
+        // the panel's manager listed after the part's keeps the part's delete button
+        var properties = Find<ElementsManagerWeb>("Properties");
+        properties.baseElementManagers = properties.baseElementManagers.Reverse().ToArray();
+        Product.SetSelectedElement(intercom);
+        Assert.True(Named("Delete").activeSelf);
     }
 
     [Fact]
@@ -165,6 +170,11 @@ public class PanelDesignerTests : Job
         Set("Panel Color Type", 0);
         Assert.Same(Panel.stainlessSteelMaterial, Panel.GetComponent<Renderer>().material);
         Assert.Empty(Engine.Errors);
+
+        string saved = Product.GetJSON();
+        Open("PanelEditor");
+        Product.LoadFromJSON(new JSONObject(saved));
+        Assert.Equal(PanelElement.Layout.VERTICAL, Panel.layout);
     }
 
     [Fact]
@@ -376,6 +386,15 @@ public class PanelDesignerTests : Job
     [Fact]
     public void P13_ordering_sends_the_project_with_its_picture_and_opens_the_cart()
     {
+        // a portrait screen
+        (Screen.width, Screen.height) = (720, 1280);
+        try { OrderFromPanelEditor(); }
+        finally { (Screen.width, Screen.height) = (1280, 720); }
+        Assert.Equal(3, Product_ShippingClassOf(1.3f, 0.4f));
+    }
+
+    static void OrderFromPanelEditor()
+    {
         SignIn(5);
         Open("PanelEditor");
         Add(BaseElement.MAILBOX);
@@ -395,7 +414,6 @@ public class PanelDesignerTests : Job
         Assert.Equal("283.72 €", TextOf("Cart Price"));
         Sprite picture = Find<Image>("Cart Image").sprite;
         Assert.Equal((400, 400), (picture.texture.width, picture.texture.height));
-        Assert.Equal(3, Product_ShippingClassOf(1.3f, 0.4f));
     }
 
     static int Product_ShippingClassOf(float width, float height)
@@ -522,6 +540,13 @@ public class PanelDesignerTests : Job
         Assert.Equal(0, Panel.transform.childCount);
         Assert.Empty(Named("Holder").GetComponentsInChildren<Dragable>());
         Assert.Empty(Named("Holder").GetComponentsInChildren<Status>());
+
+        // with no front panel, the second holder's copy still loses its joint
+        Open("PanelEditor");
+        Find<ARManager>("AR Manager").frontPanelCube = null;
+        Tap("AR View");
+        Assert.Empty(Named("Target Holder 2").GetComponentsInChildren<FixedJoint>());
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]

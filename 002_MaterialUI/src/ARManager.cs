@@ -160,8 +160,11 @@ public class ARManager : MonoBehaviour {
             (imageTargetHolder.GetComponentInParent<DefaultTrackableEventHandler>()).OnTrackableStateChanged((TrackableBehaviour.Status)(-1), (TrackableBehaviour.Status)(-1));
             (imageTargetHolder2.GetComponentInParent<DefaultTrackableEventHandler>()).OnTrackableStateChanged((TrackableBehaviour.Status)(-1), (TrackableBehaviour.Status)(-1));
 
-            Destroy(newFrontPanelCube2.GetComponent<FixedJoint>());
-            Destroy(newFrontPanelCube2.GetComponent<Rigidbody>());
+            if (newFrontPanelCube2 != null)
+            {
+                Destroy(newFrontPanelCube2.GetComponent<FixedJoint>());
+                Destroy(newFrontPanelCube2.GetComponent<Rigidbody>());
+            }
             Destroy(newHolder2.GetComponent<FixedJoint>());
             Destroy(newHolder2.GetComponent<Rigidbody>());
         }

@@ -74,10 +74,10 @@ public class CurrencyDownloader : MonoBehaviour {
 	public static float GetCalculatePrice(float price){
 		float f = price;
 		
-		// Prices are kept in złoty. Euro divides by the stored rate (400 at rate 4 gives 100), and
-		// PLN returns the price unchanged.
+		// Prices are kept in złoty. Euro divides by the stored rate (400 at rate 4 gives 100), or by 4
+		// while no rate is stored yet, and PLN returns the price unchanged.
 		if (PlayerPrefs.GetString("CURRENCY","EUR") == "EUR") {
-			float euro = PlayerPrefs.GetFloat("EUR");
+			float euro = PlayerPrefs.GetFloat("EUR", 4f);
 			f = f/euro;
 		}else if (PlayerPrefs.GetString("CURRENCY","EUR") == "PLN") {
 			

@@ -61,9 +61,8 @@ public class ElementsManagerWeb : BaseElementsManager {
 			}
 
 			
-			// Runs after the match in the same pass, so for type 0 it overrides the delete button
-			// shown above.
-			if(o.elementType == 0 && deleteButton != null){ //Entry panel
+			// The entry panel (type 0) can't be deleted, so its delete button stays hidden.
+			if(baseElement.elementType == 0 && deleteButton != null){ //Entry panel
 				deleteButton.SetActive(false);
 			}
 

@@ -12,7 +12,11 @@ public class FavouriteListManager : MonoBehaviour {
 	}
 	
 	public void OnEnable(){
-		// Refetches the list every time this object is enabled, after a 0.2 s delay.
+		// Refetches the list every time this object is enabled, after a 0.2 s delay, in place of the
+		// items shown before.
+		for (int i = 0; i < holder.transform.childCount; i++) {
+			Destroy(holder.transform.GetChild(i).gameObject);
+		}
 		Invoke ("GetProjects", 0.2f);
 	}
 
@@ -53,7 +57,7 @@ public class FavouriteListManager : MonoBehaviour {
 		yield return www;
 
 	
-		// A parse failure is caught and logged. Items added before it stay in the list.
+		// A parse failure is caught and logged as an error. Items added before it stay in the list.
 		if(www.error == null || www.error == string.Empty){
 			try{
 				JSONObject j = new JSONObject(www.text);
@@ -65,10 +69,10 @@ public class FavouriteListManager : MonoBehaviour {
 					JSONObject project = projects[i];
 					AddElement(project["id"].str,project["type"].str,project["title"].str,project["img"].str);
 				}
+				Debug.Log("WWW GetProject Ok!: "+www.text);
 			}catch{
 				print("ERROR");
 			}
-			Debug.Log("WWW GetProject Ok!: "+www.text);
 			
 		}else{
 			Debug.Log("WWW GetProject Error: "+www.error);

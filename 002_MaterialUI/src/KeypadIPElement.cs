@@ -28,7 +28,7 @@ public class KeypadIPElement : KeypadAnalogElement {
 
 	public override JSONObject GetJSON(){
 		JSONObject j = base.GetJSON ();
-		j.AddField ("aditionalKeypad", aditionalKeypad);
+		j.SetField ("aditionalKeypad", aditionalKeypad);
 		return j;
 	}
 

@@ -30,13 +30,15 @@ public class MailBoxManager : BaseElementManager
     }
 
     /// <summary>
-    /// Listeners are added on every call, so selecting the element again adds another handler to
-    /// the same dropdown.
+    /// Listeners are removed before they are added, so selecting the element again keeps one
+    /// handler on each dropdown.
     /// </summary>
     public override void SetElement(BaseElement baseElement)
     {
         this.mailBoxElement = (MailBoxElement)baseElement;
 
+        colorTypeDropdown.onItemSelected.RemoveListener(UpdateColorType);
+        colorDropdown.onItemSelected.RemoveListener(UpdateColorType);
         colorTypeDropdown.onItemSelected.AddListener(UpdateColorType);
         colorDropdown.onItemSelected.AddListener(UpdateColorType);
 
@@ -51,6 +53,7 @@ public class MailBoxManager : BaseElementManager
         if(colorTypeDropdown.currentlySelected == 0)
         {
             //stainles steel
+            colorDropdown.gameObject.SetActive(false);
         } else if(colorTypeDropdown.currentlySelected == 1)
         {
             //painted

@@ -136,7 +136,7 @@ public class NumberTextElement : BaseElement
                 SetPaintedColor(paintedColor);
             } else if(this.colorType == ColorType.CUSTOM)
             {
-                SetPaintedColor(customColor);
+                SetCustomColor(customColor);
             }
             
         }

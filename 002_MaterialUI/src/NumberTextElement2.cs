@@ -136,12 +136,12 @@ public class NumberTextElement2 : BaseElement
     public void SetPaintedColor(string colorString)
     {
         paintedColor = colorString;
+        if (vText == null)
+        {
+            vText = GetComponent<TMPro.TextMeshPro>();
+        }
         if (ralManager.GetColor(colorString) != Color.clear)
         {
-            if (vText == null)
-            {
-                vText = GetComponent<TMPro.TextMeshPro>();
-            }
             vText.color = ralManager.GetColor(colorString);
         }
         else {

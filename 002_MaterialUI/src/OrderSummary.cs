@@ -60,12 +60,17 @@ public class OrderSummary : MonoBehaviour {
     private void ScreenshotTakenAddToCart (Texture2D image) {
         ScreenshotManager.OnScreenshotTaken -= ScreenshotTakenAddToCart;
 
-        Texture2D crop = new Texture2D(image.height, image.height, image.format, false);
-        crop.SetPixels(image.GetPixels((int)((image.width / 2) - (image.height / 2)), 0, image.height, image.height));
+        // The centre square of the shorter side, on a landscape or a portrait screen.
+        int side = Mathf.Min(image.width, image.height);
+        Texture2D crop = new Texture2D(side, side, image.format, false);
+        crop.SetPixels(image.GetPixels((image.width - side) / 2, (image.height - side) / 2, side, side));
 
         turnOff.onClick.Invoke();
 
-        string encoded = System.Convert.ToBase64String(Utility.ScaleTexture(crop, 400, 400).EncodeToJPG(80));
+        Texture2D scaled = Utility.ScaleTexture(crop, 400, 400);
+        string encoded = System.Convert.ToBase64String(scaled.EncodeToJPG(80));
+        Destroy(crop);
+        Destroy(scaled);
         print(encoded);
         AddProjectToCart(string.Empty + serverApi.customerId,
             jsonManager.SaveJSON(),

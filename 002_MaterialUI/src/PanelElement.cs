@@ -164,6 +164,10 @@ public class PanelElement : BaseElement {
 
     public override void LoadFromJSON (JSONObject json) {
         try {
+            layout = (Layout) Enum.Parse(typeof(Layout), json["layout"].str, true);
+        } catch {
+        }
+        try {
             float width = json["width"].f;
             SetWidth(width);
         } catch {

@@ -51,7 +51,7 @@ public class PinchZoom : MonoBehaviour
                 camera.orthographicSize = Mathf.Max(camera.orthographicSize, maxSize);
                 camera.orthographicSize = Mathf.Min(camera.orthographicSize, minSize);
             }
-            else
+            else if (camera != null)
             {
                 // Otherwise change the field of view based on the change in distance between the touches.
                 camera.fieldOfView += deltaMagnitudeDiff * perspectiveZoomSpeed;

@@ -212,8 +212,8 @@ public class QuarolinNumberManager : QuarolinProduct, ICanDragCamera {
     }
 
     /// <summary>
-    /// The selected element ends up being the last one loaded; AddElement returns null past the
-    /// 10-letter cap, and the next call then throws.
+    /// The selected element ends up being the last one loaded, if any; AddElement returns null past
+    /// the 10-letter cap, and the next call then throws.
     /// </summary>
     public override void LoadFromJSON(JSONObject json)
     {
@@ -233,7 +233,10 @@ public class QuarolinNumberManager : QuarolinProduct, ICanDragCamera {
 
 
 
-       SetSelectedElement(obj);
+        if (obj != null)
+        {
+            SetSelectedElement(obj);
+        }
         Invoke("UpdatePrice", 0.5f);
     }
 

@@ -424,10 +424,12 @@ public class QuarolinPanelManager : QuarolinProduct,ICanDragCamera {
 
 	/// <summary>
 	/// The side camera's joint body is saved before it is detached, so SetActiveMainCamera can
-	/// reattach it. Calling this twice in a row would save null and lose the body.
+	/// reattach it. A second call in a row keeps the body saved by the first.
 	/// </summary>
 	public void SetActiveSideCamera(){
-		backupHolder = sideCamera.GetComponent<FixedJoint> ().connectedBody;
+		if (sideCamera.GetComponent<FixedJoint> ().connectedBody != null) {
+			backupHolder = sideCamera.GetComponent<FixedJoint> ().connectedBody;
+		}
 		sideCamera.GetComponent<FixedJoint> ().connectedBody=null;
 		mainCamera.enabled = false;
 		sideCamera.enabled = true;

@@ -25,7 +25,7 @@ public class VideoIntercomIPElement : VideoIntercomAnalogElement
 
     public override JSONObject GetJSON() {
         JSONObject ret = base.GetJSON();
-        ret.AddField("displays", this.displays);
+        ret.SetField("displays", this.displays);
         return ret;
     }
 

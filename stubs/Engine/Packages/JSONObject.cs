@@ -90,6 +90,15 @@ public class JSONObject
     public void AddField(string name, float val) =>
         AddField(name, new JSONObject(Type.NUMBER) { n = double.Parse(val.ToString("R", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture) });
 
+    /// <summary>Replaces the field of that name, or adds it where there is none.</summary>
+    public void SetField(string name, bool val) { RemoveField(name); AddField(name, val); }
+    public void SetField(string name, int val) { RemoveField(name); AddField(name, val); }
+    void RemoveField(string name)
+    {
+        int k = keys.IndexOf(name);
+        if (k >= 0) { keys.RemoveAt(k); list.RemoveAt(k); }
+    }
+
     void Write(Utf8JsonWriter w)
     {
         switch (type)

@@ -247,6 +247,7 @@ namespace UnityEngine
                 coroutines.RemoveAll(x => x.owner == c);
                 invokes.RemoveAll(x => x.target == c);
             }
+            else o.destroyed = true;
         }
 
         // ---- physics: trigger messages for overlapping BoxColliders ----
