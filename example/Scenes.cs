@@ -18,8 +18,8 @@ public static class Scenes
     public static void Register()
     {
         string dir = AppContext.BaseDirectory;
-        while (!Directory.Exists(Path.Combine(dir, "002_MaterialUI", "Resources"))) dir = Path.GetDirectoryName(dir);
-        ResourcesDir = Path.Combine(dir, "002_MaterialUI", "Resources");
+        while (!Directory.Exists(Path.Combine(dir, "Resources"))) dir = Path.GetDirectoryName(dir);
+        ResourcesDir = Path.Combine(dir, "Resources");
         I2.Loc.LocalizationManager.LoadTerms(Res("terms.json"));
         Engine.Scenes["Start Mobile"] = StartMobile;
         Engine.Scenes["Mobile Menu"] = MobileMenu;

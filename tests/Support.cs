@@ -29,7 +29,7 @@ public abstract class Job
             server = "http://127.0.0.1:" + port + "/";
             Scenes.Register();
             string root = Path.GetDirectoryName(Scenes.ResourcesDir.TrimEnd('/'))!;
-            ShopServer.Shop.Build(new[] { "--urls", server, "--Seed", Path.Combine(root, "..", "stubs", "ShopServer", "seed.json"),
+            ShopServer.Shop.Build(new[] { "--urls", server, "--Seed", Path.Combine(root, "stubs", "ShopServer", "seed.json"),
                 "--Pricing", Path.Combine(Scenes.ResourcesDir, "pricing.json") }).StartAsync().Wait();
         }
         ServerAPI.SERVER_URL = server;
