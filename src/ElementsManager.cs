@@ -56,9 +56,9 @@ public class ElementsManager : BaseElementsManager {
 
 			}
 
-			// Runs on every loop pass. Type 1 unlocks the extra properties tab and hides the
+			// Runs on every loop pass. The mailbox unlocks the extra properties tab and hides the
 			// delete button, undoing the reset above.
-			if(baseElement.elementType == 1){
+			if(baseElement.elementType == BaseElement.MAILBOX){
 				pageExtraProperties.interactable = true;
 				deleteButton.SetActive(false);
 			}

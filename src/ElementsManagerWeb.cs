@@ -61,8 +61,8 @@ public class ElementsManagerWeb : BaseElementsManager {
 			}
 
 			
-			// The entry panel (type 0) can't be deleted, so its delete button stays hidden.
-			if(baseElement.elementType == 0 && deleteButton != null){ //Entry panel
+			// The entry panel can't be deleted, so its delete button stays hidden.
+			if(baseElement.elementType == BaseElement.PANEL && deleteButton != null){
 				deleteButton.SetActive(false);
 			}
 

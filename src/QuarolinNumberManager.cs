@@ -207,7 +207,7 @@ public class QuarolinNumberManager : QuarolinProduct, ICanDragCamera {
 
     public override void LoadEmpty()
     {
-        AddElement(101,true,false);
+        AddElement(BaseElement.NUMBER_TEXT,true,false);
         Invoke("UpdatePrice",0.5f);
     }
 

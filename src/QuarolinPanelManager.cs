@@ -86,8 +86,9 @@ public class QuarolinPanelManager : QuarolinProduct,ICanDragCamera {
 	}
 
     /// <summary>
-    /// All buttons are enabled first and then disabled by count. Types 3, 4 and 6 block one
-    /// another, so only one intercom variant can be placed. Type 2 is limited to 5.
+    /// All buttons are enabled first and then disabled by count. The analog intercom, analog video
+    /// intercom and IP video intercom block one another, so only one intercom variant can be placed.
+    /// Text is limited to 5.
     /// </summary>
     public void RefreshButtonsState()
     {
@@ -100,17 +101,17 @@ public class QuarolinPanelManager : QuarolinProduct,ICanDragCamera {
         videoIntercomIPButton.interactable = true;
 
 
-        if (ExistsElement(1) >= 1)
+        if (ExistsElement(BaseElement.MAILBOX) >= 1)
         {
             mailboxButton.interactable = false;
         }
 
-        if (ExistsElement(2) >= 5)
+        if (ExistsElement(BaseElement.TEXT) >= 5)
         {
             numberButton.interactable = false;
         }
 
-        if (ExistsElement(3) >= 1)
+        if (ExistsElement(BaseElement.INTERCOM_ANALOG) >= 1)
         {
             intercomButton.interactable = false;
 
@@ -119,7 +120,7 @@ public class QuarolinPanelManager : QuarolinProduct,ICanDragCamera {
             videoIntercomIPButton.interactable = false;
         }
 
-        if (ExistsElement(4) >= 1)
+        if (ExistsElement(BaseElement.VIDEO_INTERCOM_ANALOG) >= 1)
         {
             videoIntercomAnalogButton.interactable = false;
 
@@ -128,12 +129,12 @@ public class QuarolinPanelManager : QuarolinProduct,ICanDragCamera {
             videoIntercomIPButton.interactable = false;
         }
 
-        if (ExistsElement(5) >= 1)
+        if (ExistsElement(BaseElement.KEYPAD_ANALOG) >= 1)
         {
             keypadAnalogButton.interactable = false;
         }
 
-        if (ExistsElement(6) >= 1)
+        if (ExistsElement(BaseElement.VIDEO_INTERCOM_IP) >= 1)
         {
             videoIntercomIPButton.interactable = false;
 
@@ -142,7 +143,7 @@ public class QuarolinPanelManager : QuarolinProduct,ICanDragCamera {
             videoIntercomAnalogButton.interactable = false;
         }
 
-        if (ExistsElement(7) >= 1)
+        if (ExistsElement(BaseElement.KEYPAD_IP) >= 1)
         {
         }
 
