@@ -98,8 +98,7 @@ public abstract class BaseElement : MonoBehaviour {
         // Missing coordinates leave the current position unchanged.
         try
         {
-            float x = json["x"].f;
-            this.SetX(x);
+            this.SetX(json["x"].f);
         }
         catch
         {
@@ -107,8 +106,7 @@ public abstract class BaseElement : MonoBehaviour {
         }
         try
         {
-            float y = json["y"].f;
-            this.SetY(y);
+            this.SetY(json["y"].f);
         }
         catch
         {

@@ -35,8 +35,7 @@ public class IntercomAnalogElement : BaseElement {
 
 		try{
 			// Any exception reading intercoms leaves the current value.
-			int v = (int)json["intercoms"].i;
-			intercoms = v;
+			intercoms = (int)json["intercoms"].i;
 		}catch{
 		}
 	}

@@ -43,8 +43,7 @@ public class KeypadAnalogElement : BaseElement {
 
 		try{
 			// Any exception reading the flag leaves the current value.
-			bool v = json["aditionalKeypad"].b;
-			aditionalKeypad = v;
+			aditionalKeypad = json["aditionalKeypad"].b;
 
 		}catch{
 		}

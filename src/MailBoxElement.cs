@@ -200,28 +200,24 @@ public class MailBoxElement : BaseElement
         base.LoadFromJSON(json);
         try
         {
-            long size = json["size"].i;
-            this.size = (Size)size;
+            this.size = (Size)json["size"].i;
         } catch { }
 
         try
         {
-            long colorType = json["colorType"].i;
-            this.colorType = (ColorType)colorType;
+            this.colorType = (ColorType)json["colorType"].i;
         }
         catch { }
 
         try
         {
-            string customColors = json["customColor"].str;
-            this.customColor = customColors;
+            this.customColor = json["customColor"].str;
         }
         catch { }
 
         try
         {
-            string paintedColors = json["paintedColor"].str;
-            this.paintedColor = paintedColors;
+            this.paintedColor = json["paintedColor"].str;
         }
         catch { }
 

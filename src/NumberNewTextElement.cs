@@ -249,50 +249,42 @@ public class NumberNewTextElement : BaseElement
         base.LoadFromJSON(json);
         try
         {
-            string text = json["text"].str;
-            this.text = text;
+            this.text = json["text"].str;
         }
         catch { }
         try
         {
-            string font = json["font"].str;
-            this.font = font;
+            this.font = json["font"].str;
         }
         catch { }
         try
         {
-            long backlight = json["backlight"].i;
-            this.backlight = (Backlight)backlight;
+            this.backlight = (Backlight)json["backlight"].i;
         }
         catch { }
         try
         {
-            long backlightType = json["backlightType"].i;
-            this.backlightType = (BacklightType)backlightType;
+            this.backlightType = (BacklightType)json["backlightType"].i;
         }
         catch { }
         try
         {
-            long colorType = json["colorType"].i;
-            this.colorType = (ColorType)colorType;
+            this.colorType = (ColorType)json["colorType"].i;
         }
         catch { }
         try
         {
-            string paintedColors = json["paintedColor"].str;
-            this.paintedColor = paintedColors;
+            this.paintedColor = json["paintedColor"].str;
         }
         catch { }
         try
         {
-            string customColors = json["customColor"].str;
-            this.customColor = customColors;
+            this.customColor = json["customColor"].str;
         }
         catch { }
         try
         {
-            float size = json["fontSize"].f;
-            this.fontSize = size;
+            this.fontSize = json["fontSize"].f;
         }
         catch { }
 

@@ -331,8 +331,7 @@ public class NumberTextElement : BaseElement
         base.LoadFromJSON(json);
         try
         {
-            string text = json["text"].str;
-            this.text = text;
+            this.text = json["text"].str;
         }
         catch
         {
@@ -340,8 +339,7 @@ public class NumberTextElement : BaseElement
         }
         try
         {
-            string font = json["font"].str;
-            this.font = font;
+            this.font = json["font"].str;
         }
         catch
         {
@@ -349,8 +347,7 @@ public class NumberTextElement : BaseElement
         }
         try
         {
-            long backlight = json["backlight"].i;
-            this.backlight = (Backlight)backlight;
+            this.backlight = (Backlight)json["backlight"].i;
         }
         catch
         {
@@ -358,8 +355,7 @@ public class NumberTextElement : BaseElement
         }
         try
         {
-            long backlightType = json["backlightType"].i;
-            this.backlightType = (BacklightType)backlightType;
+            this.backlightType = (BacklightType)json["backlightType"].i;
         }
         catch
         {
@@ -367,8 +363,7 @@ public class NumberTextElement : BaseElement
         }
         try
         {
-            long colorType = json["colorType"].i;
-            this.colorType = (ColorType)colorType;
+            this.colorType = (ColorType)json["colorType"].i;
         }
         catch
         {
@@ -376,8 +371,7 @@ public class NumberTextElement : BaseElement
         }
         try
         {
-            string paintedColors = json["paintedColor"].str;
-            this.paintedColor = paintedColors;
+            this.paintedColor = json["paintedColor"].str;
         }
         catch
         {
@@ -385,8 +379,7 @@ public class NumberTextElement : BaseElement
         }
         try
         {
-            string customColors = json["customColor"].str;
-            this.customColor = customColors;
+            this.customColor = json["customColor"].str;
         }
         catch
         {
@@ -394,8 +387,7 @@ public class NumberTextElement : BaseElement
         }
         try
         {
-            float size = json["fontSize"].f;
-            this.fontSize = size;
+            this.fontSize = json["fontSize"].f;
         }
         catch
         {

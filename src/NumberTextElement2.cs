@@ -232,8 +232,7 @@ public class NumberTextElement2 : BaseElement
 
         try
         {
-            string text = json["text"].str;
-            this.text = text;
+            this.text = json["text"].str;
         }
         catch
         {
@@ -242,8 +241,7 @@ public class NumberTextElement2 : BaseElement
 
         try
         {
-            string font = json["font"].str;
-            this.font = font;
+            this.font = json["font"].str;
         }
         catch
         {
@@ -251,8 +249,7 @@ public class NumberTextElement2 : BaseElement
         }
         try
         {
-            int colorType = (int)json["colorType"].i;
-            this.colorType = (ColorType)colorType;
+            this.colorType = (ColorType)json["colorType"].i;
         }
         catch
         {
@@ -260,8 +257,7 @@ public class NumberTextElement2 : BaseElement
         }
         try
         {
-            string paintedColor = json["paintedColor"].str;
-            this.paintedColor = paintedColor;
+            this.paintedColor = json["paintedColor"].str;
         }
         catch
         {
@@ -270,8 +266,7 @@ public class NumberTextElement2 : BaseElement
 
         try
         {
-            string customColor = json["customColor"].str;
-            this.customColor = customColor;
+            this.customColor = json["customColor"].str;
         }
         catch
         {
@@ -279,8 +274,7 @@ public class NumberTextElement2 : BaseElement
         }
         try
         {
-            float fontSize = json["fontSize"].f;
-            this.fontSize = fontSize;
+            this.fontSize = json["fontSize"].f;
         }
         catch
         {

@@ -168,33 +168,27 @@ public class PanelElement : BaseElement {
         } catch {
         }
         try {
-            float width = json["width"].f;
-            SetWidth(width);
+            SetWidth(json["width"].f);
         } catch {
         }
         try {
-            float height = json["height"].f;
-            SetHeight(height);
+            SetHeight(json["height"].f);
         } catch {
         }
         try {
-            float depth = json["depth"].f;
-            SetDepth(depth);
+            SetDepth(json["depth"].f);
         } catch {
         }
         try {
-            string paintedColor = json["paintedColor"].str;
-            this.paintedColor = paintedColor;
+            this.paintedColor = json["paintedColor"].str;
         } catch {
         }
         try {
-            string customColor = json["customColor"].str;
-            this.customColor = customColor;
+            this.customColor = json["customColor"].str;
         } catch {
         }
         try {
-            int colorType = (int) json["colorType"].i;
-            this.colorType = (ColorType) colorType;
+            this.colorType = (ColorType) json["colorType"].i;
         } catch {
         }
     }

@@ -211,52 +211,44 @@ public class TextElement : BaseElement
     public override void LoadFromJSON(JSONObject json) {
         base.LoadFromJSON(json);
         try {
-            string text = json["text"].str;
-            this.text = text;
+            this.text = json["text"].str;
         } catch {
         }
 
         try {
-            string font = json["font"].str;
-            this.font = font;
+            this.font = json["font"].str;
         }
         catch {
         }
 
         try {
-            int backlight = (int)json["backlight"].i;
-            this.backlight = (Backlight)backlight;
+            this.backlight = (Backlight)json["backlight"].i;
         } catch {
         }
 
         try {
-            int backlightType = (int)json["backlightType"].i;
-            this.backlightType = (BacklightType)backlightType;
+            this.backlightType = (BacklightType)json["backlightType"].i;
         } catch {
         }
 
         try {
-            int colorType = (int)json["colorType"].i;
-            this.colorType = (ColorType)colorType;
+            this.colorType = (ColorType)json["colorType"].i;
         } catch {
         }
 
         try {
-            string paintedColor = json["paintedColor"].str;
-            this.paintedColor = paintedColor;
+            this.paintedColor = json["paintedColor"].str;
         }
         catch {
         }
 
         try {
-            string customColor = json["customColor"].str;
-            this.customColor = customColor;
+            this.customColor = json["customColor"].str;
         } catch {
         }
 
         try {
-            float fontSize = json["fontSize"].f;
-            this.fontSize = fontSize;
+            this.fontSize = json["fontSize"].f;
         }
         catch
         {

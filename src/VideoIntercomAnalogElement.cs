@@ -38,8 +38,7 @@ public class VideoIntercomAnalogElement : BaseElement
     public override void LoadFromJSON(JSONObject json) {
         base.LoadFromJSON(json);
         try {
-            int displays = (int)json["displays"].i;
-            this.displays = displays;
+            this.displays = (int)json["displays"].i;
 
         } catch {
         }
