@@ -132,15 +132,15 @@ public class ARManager : MonoBehaviour {
                 Destroy(d);
             }
 
-            Status[] statuss = newHolder.GetComponentsInChildren<Status>();
-            foreach (Status s in statuss)
+            Status[] statuses = newHolder.GetComponentsInChildren<Status>();
+            foreach (Status s in statuses)
             {
                 Destroy(s.gameObject);
             }
 
 
-            Status[] statuss2 = newHolder2.GetComponentsInChildren<Status>();
-            foreach (Status s in statuss2)
+            Status[] statuses2 = newHolder2.GetComponentsInChildren<Status>();
+            foreach (Status s in statuses2)
             {
                 Destroy(s.gameObject);
             }
@@ -157,8 +157,8 @@ public class ARManager : MonoBehaviour {
 
             quarolinPanelHolder.SetActive(false);
 
-            (imageTargetHolder.GetComponentInParent<DefaultTrackableEventHandler>()).OnTrackableStateChanged((TrackableBehaviour.Status)(-1), (TrackableBehaviour.Status)(-1));
-            (imageTargetHolder2.GetComponentInParent<DefaultTrackableEventHandler>()).OnTrackableStateChanged((TrackableBehaviour.Status)(-1), (TrackableBehaviour.Status)(-1));
+            imageTargetHolder.GetComponentInParent<DefaultTrackableEventHandler>().OnTrackableStateChanged((TrackableBehaviour.Status)(-1), (TrackableBehaviour.Status)(-1));
+            imageTargetHolder2.GetComponentInParent<DefaultTrackableEventHandler>().OnTrackableStateChanged((TrackableBehaviour.Status)(-1), (TrackableBehaviour.Status)(-1));
 
             if (newFrontPanelCube2 != null)
             {

@@ -41,7 +41,7 @@ public class CurrencyDownloader : MonoBehaviour {
 		
 		// The body is parsed only when there is no error, or an empty error with a body other than
 		// "unknown error.".
-		if (www.error == null || (www.error == string.Empty && www.text.ToString().ToLower() != "unknown error.")) {
+		if (www.error == null || (www.error == string.Empty && www.text.ToLower() != "unknown error.")) {
 			Debug.Log("JSON="+www.text);
 			JSONObject json = new JSONObject(www.text);
 			

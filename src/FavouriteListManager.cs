@@ -26,7 +26,7 @@ public class FavouriteListManager : MonoBehaviour {
 	}
 
 	public void AddElement(string id,string type, string title, string imageUrl){
-		GameObject o = Instantiate (prefabFavouriteElement.gameObject, holder.transform) as GameObject;
+		GameObject o = Instantiate (prefabFavouriteElement, holder.transform);
 		// Resets scale after parenting under holder.
 		o.transform.localScale = new Vector3 (1, 1, 1);
 

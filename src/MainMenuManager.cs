@@ -49,7 +49,6 @@ public class MainMenuManager : MonoBehaviour
 
         url += "?platform=android";
 
-        WWWForm form = new WWWForm();
         WWW www = new WWW(url);
 
         StartCoroutine(CheckUpdate(www));

@@ -35,7 +35,7 @@ public class Menu : MonoBehaviour
         animation.OpenCloseObjectAnimation();
     }
 
-    private void RetunToMenu()
+    private void ReturnToMenu()
     {
         SceneManager.LoadSceneAsync("Mobile Menu");
     }
@@ -54,7 +54,7 @@ public class Menu : MonoBehaviour
                     null,
                     () =>
                     {
-                        RetunToMenu();
+                        ReturnToMenu();
                     },
                     Utility.GetLoc("Yes, back to menu")
                     );

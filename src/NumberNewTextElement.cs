@@ -88,16 +88,16 @@ public class NumberNewTextElement : BaseElement
         
         // The bounds max is taken as half the extent, which assumes the text is centred on the
         // pivot; doubled, e.g. 0.5 gives a width of 1.0 and 10 in width.
-        float minX = textMeshPro.textInfo.textComponent.bounds.max.x;
-        float minY = textMeshPro.textInfo.textComponent.bounds.max.y;
+        float maxX = textMeshPro.textInfo.textComponent.bounds.max.x;
+        float maxY = textMeshPro.textInfo.textComponent.bounds.max.y;
 
-        width = (minX * 2.0f) *  10.0f;
-        height = (minY * 2.0f) * 10.0f;
+        width = (maxX * 2.0f) *  10.0f;
+        height = (maxY * 2.0f) * 10.0f;
         
 
         // The collider follows the text each frame so dragging hits the visible letters, with a
         // fixed depth of 0.5.
-        boxColider.size = new Vector3(minX * 2.0f, minY * 2.0f, 0.5f);   
+        boxColider.size = new Vector3(maxX * 2.0f, maxY * 2.0f, 0.5f);   
     }
 
     public void SetText(string text)
@@ -240,7 +240,7 @@ public class NumberNewTextElement : BaseElement
         jsonElement.AddField("colorType", (int)this.colorType);
         jsonElement.AddField("paintedColor", this.paintedColor);
         jsonElement.AddField("customColor", this.customColor);
-        jsonElement.AddField("fontSize", (float)this.fontSize);
+        jsonElement.AddField("fontSize", this.fontSize);
         return jsonElement;
     }
 

@@ -321,7 +321,7 @@ public class NumberTextElement : BaseElement
         jsonElement.AddField("colorType", (int)this.colorType);
         jsonElement.AddField("paintedColor", this.paintedColor);
         jsonElement.AddField("customColor", this.customColor);
-        jsonElement.AddField("fontSize", (float)this.fontSize);
+        jsonElement.AddField("fontSize", this.fontSize);
         return jsonElement;
     }
 

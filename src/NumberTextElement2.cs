@@ -11,7 +11,7 @@ public class NumberTextElement2 : BaseElement
 {
     public QuarolinNumberManager quarolinNumberManager;
 
-    TMPro.TextMeshPro vText;
+    TMPro.TextMeshPro textMeshPro;
 
     public string text;
     public string font;
@@ -45,7 +45,7 @@ public class NumberTextElement2 : BaseElement
     // Use this for initialization
     void Start()
     {
-        vText = GetComponent<TMPro.TextMeshPro>();
+        textMeshPro = GetComponent<TMPro.TextMeshPro>();
 
     }
 
@@ -72,8 +72,8 @@ public class NumberTextElement2 : BaseElement
     {
         // Width and height are taken from the rendered text bounds, so they change with text, font
         // and font size.
-        float x = Mathf.Abs(vText.bounds.min.x - vText.bounds.max.x);
-        float y = Mathf.Abs(vText.bounds.min.y - vText.bounds.max.y);
+        float x = Mathf.Abs(textMeshPro.bounds.min.x - textMeshPro.bounds.max.x);
+        float y = Mathf.Abs(textMeshPro.bounds.min.y - textMeshPro.bounds.max.y);
 
         // Stored at ten times the bounds; GetPrice and GetDescription use these scaled values,
         // e.g. bounds 1.5 x 0.8 give width 15 and height 8.
@@ -104,19 +104,19 @@ public class NumberTextElement2 : BaseElement
     }
 
     public void SetText(string text) {
-        if (vText == null) {
-            vText = GetComponent<TMPro.TextMeshPro>();
+        if (textMeshPro == null) {
+            textMeshPro = GetComponent<TMPro.TextMeshPro>();
         }
         this.text = text;
-        vText.text = text;
+        textMeshPro.text = text;
         UpdateNumerText();
     }
 
     public void SetTextSize(float fontSize) {
         // The component is fetched again here because this can run before Start has cached it.
-        vText = GetComponent<TMPro.TextMeshPro>();
+        textMeshPro = GetComponent<TMPro.TextMeshPro>();
         this.fontSize = fontSize;
-        vText.fontSize = fontSize;
+        textMeshPro.fontSize = fontSize;
         UpdateNumerText();
     }
 
@@ -126,26 +126,26 @@ public class NumberTextElement2 : BaseElement
         // white.
         if (ralManager.GetColor(colorString) != Color.clear)
         {
-            vText.color = ralManager.GetColor(colorString);
+            textMeshPro.color = ralManager.GetColor(colorString);
         }
         else {
-            vText.color = Color.white;
+            textMeshPro.color = Color.white;
         }
     }
 
     public void SetPaintedColor(string colorString)
     {
         paintedColor = colorString;
-        if (vText == null)
+        if (textMeshPro == null)
         {
-            vText = GetComponent<TMPro.TextMeshPro>();
+            textMeshPro = GetComponent<TMPro.TextMeshPro>();
         }
         if (ralManager.GetColor(colorString) != Color.clear)
         {
-            vText.color = ralManager.GetColor(colorString);
+            textMeshPro.color = ralManager.GetColor(colorString);
         }
         else {
-            vText.color = Color.white;
+            textMeshPro.color = Color.white;
         }
 
     }
@@ -156,10 +156,10 @@ public class NumberTextElement2 : BaseElement
 
     public void SetStainlessSteelColor()
     {
-        if (vText == null) {
-            vText = GetComponent<TMPro.TextMeshPro>();
+        if (textMeshPro == null) {
+            textMeshPro = GetComponent<TMPro.TextMeshPro>();
         }
-        vText.color = Color.gray;
+        textMeshPro.color = Color.gray;
     }
 
     public void setFont(string fontStr)
@@ -171,7 +171,7 @@ public class NumberTextElement2 : BaseElement
         {
             if (fonts[i] == fontStr)
             {
-                vText.font = fontAssets[i];
+                textMeshPro.font = fontAssets[i];
                 break;
             }
         }
@@ -310,7 +310,7 @@ public class NumberTextElement2 : BaseElement
 
     public override string GetElementName()
     {
-        return base.GetElementName() + " (" + text + ")"; ;
+        return base.GetElementName() + " (" + text + ")";
     }
 
     /// <summary>

@@ -139,8 +139,6 @@ public class OrderSummary : MonoBehaviour {
         if (www.error == null || www.error == string.Empty) {
             Debug.Log("WWW AddProject Ok!: " + www.text);
 
-            JSONObject jsonObject = new JSONObject(www.text);
-
             DialogManager.ShowAlert(
                 Utility.GetLoc("Want go to cart?"),
                 () => {

@@ -98,7 +98,7 @@ public class PanelElementManagerWeb : BaseElementManager, IPointerUpHandler
     }
 
     public void UpdateHeight() {
-        float height = heightSlider.value / 100; ;
+        float height = heightSlider.value / 100;
         if (panelElement.layout == PanelElement.Layout.HORIZONTAL) {
             panelElement.SetHeight(height);
         } else {
@@ -109,7 +109,7 @@ public class PanelElementManagerWeb : BaseElementManager, IPointerUpHandler
     }
 
     public void UpdateDepth() {
-        float depth = depthSlider.value / 100; ;
+        float depth = depthSlider.value / 100;
         panelElement.SetDepth(depth);
         UpdateWholeDimmensions();
     }

@@ -12,7 +12,7 @@ public class PricingDownloader : MonoBehaviour {
         yield return www;
 
         // check for errors
-        if ((www.error == null || www.error == string.Empty) && www.text.ToString().ToLower() != "unknown error.") {
+        if ((www.error == null || www.error == string.Empty) && www.text.ToLower() != "unknown error.") {
             Debug.Log("JSON=" + www.text);
             PlayerPrefs.SetString("pricing", www.text);
         } else {

@@ -54,7 +54,7 @@ public class QuarolinNumberManager : QuarolinProduct, ICanDragCamera {
     }
 
     public void AddText1(){
-        GameObject text=Instantiate(prefabText, holder);
+        Instantiate(prefabText, holder);
     }
 
 

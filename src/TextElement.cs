@@ -50,13 +50,11 @@ public class TextElement : BaseElement
     // Update is called once per frame
     void Update()
     {
-        float x;
-
         // Only the max corner is read, so width and height assume the text is anchored with its
         // bounds starting at the local origin.
         Bounds b = textMeshPro.textInfo.textComponent.bounds;
         // Max Corner (Right, Top, Front)
-        x = b.max.x;
+        float x = b.max.x;
 
        float y = textMeshPro.textInfo.textComponent.bounds.max.y;
 
@@ -97,7 +95,7 @@ public class TextElement : BaseElement
         {
             if (fonts[i] == fontStr)
             {
-                textMeshPro.font = fontAssets[i]; ;
+                textMeshPro.font = fontAssets[i];
                 break;
             }
 
